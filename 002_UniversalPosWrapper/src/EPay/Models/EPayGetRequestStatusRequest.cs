@@ -1,0 +1,11 @@
+using System;
+
+namespace EPay.Models
+{
+    [Serializable]
+    public class EPayGetRequestStatusRequest
+    {
+        public int SpoolPathId { get; set; }
+        public int TerminalNummer { get; set; }
+    }
+}

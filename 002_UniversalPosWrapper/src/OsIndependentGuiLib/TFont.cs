@@ -1,0 +1,10 @@
+namespace OsIndependentGuiLib;
+
+public class TFont
+{
+    public enum PossibleFonts
+    {
+        Default,
+        NonProportional
+    }
+}
