@@ -6,7 +6,6 @@ using NLog;
 using TLog = TCoreLib.TLog;
 using System;
 using System.Timers;
-using static Android.App.ActionBar;
 
 
 namespace OrderClient_New;

@@ -1,11 +1,8 @@
 using Android.Bluetooth;
 using Android.Content;
-using Android.Telecom;
 using Newtonsoft.Json;
 using OsIndependentGuiLib;
-using Java.Util.Logging;
 using ZXing;
-using static Android.Icu.Text.ListFormatter;
 using UniversalPosWrapper;
 using TCoreLib;
 

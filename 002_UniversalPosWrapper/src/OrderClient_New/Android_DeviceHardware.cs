@@ -1,9 +1,7 @@
 using Android.Content;
-using Android.Hardware;
 using Android.OS;
 using Android.Util;
 using System;
-using System.Web.Services.Description;
 using TCoreLib;
 
 namespace OrderClient_New

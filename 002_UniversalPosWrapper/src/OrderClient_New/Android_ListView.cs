@@ -5,7 +5,6 @@ using Android.Widget;
 using System.Threading.Tasks;
 using UniversalPosWrapper;
 using Android.Content;
-using Att.Google.Zxing;
 using TCoreLib;
 using Android.Runtime;
 using System.Xml;

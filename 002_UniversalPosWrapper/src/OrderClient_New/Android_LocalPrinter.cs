@@ -10,11 +10,9 @@ using Android.Content;
 using System.IO;
 using System.Threading;
 using UniversalPosWrapper;
-using ZXing.Net.Mobile.Android;
 using ZXing.Common;
 using Android.Graphics;
 using System.Net.Sockets;
-using TIMidArch;
 
 namespace OrderClient_New
 {

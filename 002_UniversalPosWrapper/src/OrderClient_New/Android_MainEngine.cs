@@ -9,11 +9,9 @@ using Android.Views;
 using Android.Widget;
 using BindingOm7SDK;
 using EPay.Models;
-using localEpay;
 using MessagePack;
-using OrderClient_New.general;
 using OsIndependentGuiLib;
-using OsIndependentGuiLib.Slots;
+using static OsIndependentGuiLib.Slots;
 using System;
 using System.Threading.Tasks;
 using System.Xml;
@@ -385,6 +383,29 @@ namespace OrderClient_New
             OsIndependentGuiLib.BlueCodeBaseClass.BlueCodeAnswerResult Answer = BlueCode.DoBlueCodePay(Barcode, Amount);
 
             GlobEngine.EvalueBlueCodeResult(Answer);
+        }
+
+        protected override void BlueCodeDoVoid(string TraceNr, string StornoKennzeichen)
+        {
+            OsIndependentGuiLib.BlueCodeBaseClass.BlueCodeAnswerResult Answer = BlueCode.DoBlueCodeVoid(TraceNr, StornoKennzeichen);
+
+            GlobEngine.EvalueBlueCodeResult(Answer);
+        }
+
+        public override void ShowProgressBar()
+        {
+            InvokeUI(() =>
+            {
+                GuiVariables.SetShowPleaseWait(true);
+            });
+        }
+
+        public override void RemoveProgressBar()
+        {
+            InvokeUI(() =>
+            {
+                GuiVariables.SetShowPleaseWait(false);
+            });
         }
 
         public static void StaticInvokeUI(Action a)

@@ -20,7 +20,6 @@ namespace OrderClient_New
 	using IO.Softpay.Client.Transaction;
 	using IO.Softpay.Client.Transaction.Action;
 	using Java.Lang;
-	using Java.Util.Functions;
 
 	using OsIndependentGuiLib;
 	using TCoreLib;

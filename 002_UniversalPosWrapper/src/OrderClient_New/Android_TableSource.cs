@@ -2,7 +2,7 @@
  * Adapts the rows of an OsIndependentListView to an Android ListView. Count, the indexer and
  * GetView all read Parent.ItemList at call time, so the parent's list is the only source of rows
  * and DoReloadData must be called after it changes. GetView picks a layout by ListCellStyle.
- * SingleSelect rows get one text cell whose pressed and normal backgrounds come from
+ * NormalCellStyle rows get one text cell whose pressed and normal backgrounds come from
  * getStateListDrawable. Every other style gets a left/middle/right split row. Font and size are
  * applied only when a cell view is first inflated.
  */
@@ -15,15 +15,13 @@ using OsIndependentGuiLib;
 using TCoreLib;
 using System;
 using System.Collections.Generic;
-using System.Runtime.Remoting.Contexts;
-using static Xamarin.Essentials.Permissions;
 
 namespace OrderClient_New
 {
     public class Android_TableSource : BaseAdapter<ListViewItemClass>, I_ListViewTableSource
     {
         /// <summary>
-        /// Chooses the layout GetView uses: SingleSelect gives a row with one text cell, and any
+        /// Chooses the layout GetView uses: NormalCellStyle gives a row with one text cell, and any
         /// other value gives the three-part split row. Setting it does not redraw rows that are
         /// already shown.
         /// </summary>
@@ -205,8 +203,8 @@ namespace OrderClient_New
 (byte)TConvertClass.FloatToInt((float)BackColor.Blue * faktor3));
 
 
-            int[] normcolors = { BackColor.getIntFromColor(), ColBorderNormal.getIntFromColor() };
-            int[] presscolors = { BackPressedCol.getIntFromColor(), ColBorderPressed.getIntFromColor() };
+            int[] normcolors = { (int)BackColor.getIntFromColor(), (int)ColBorderNormal.getIntFromColor() };
+            int[] presscolors = { (int)BackPressedCol.getIntFromColor(), (int)ColBorderPressed.getIntFromColor() };
             GradPressed = new GradientDrawable(GradientDrawable.Orientation.BottomTop, presscolors);
             GradNormal = new GradientDrawable(GradientDrawable.Orientation.BottomTop, normcolors);
             GradNormal.SetShape(ShapeType.Rectangle);
@@ -243,7 +241,7 @@ namespace OrderClient_New
         public override View GetView(int position, View convertView, ViewGroup parent)
         {
             View cellView = convertView; // re-use an existing view, if one is available
-            if (ListCellStyle == OsIndependentListView.PossibleCellStyle.SingleSelect)
+            if (ListCellStyle == OsIndependentListView.PossibleCellStyle.NormalCellStyle)
             {
                 // Font and size are set only here, on inflation. The text, colours and Tag below
                 // are set on every call because a recycled view still shows its previous row.

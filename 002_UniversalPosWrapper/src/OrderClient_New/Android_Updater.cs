@@ -14,7 +14,6 @@ using Android.Graphics;
 using Android.Net;
 using Android.Runtime;
 using TCoreLib;
-using TCoreLib.TCoreControls;
 using OsIndependentGuiLib;
 using UniversalPosWrapper;
 

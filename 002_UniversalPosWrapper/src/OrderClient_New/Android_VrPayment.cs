@@ -277,7 +277,7 @@ namespace OrderClient_New
             string Text;
             Text = "";
 
-            if (vrPayResult.Status == OsIndependentGuiLib.VrPaymentImplementation.VrPayOrVoidResultClass.PayStatus.NoError)
+            if (vrPayResult.Status == OsIndependentGuiLib.VrPaymentImplementation.PossibleVrPayStatus.Success)
             {
 
                 Answer.ErrorText = "ok";

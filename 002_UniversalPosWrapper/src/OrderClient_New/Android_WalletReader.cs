@@ -1,5 +1,4 @@
 using System;
-using MatrixOsAbteilung;
 using System.Collections.Generic;
 using Android.Nfc.Tech;
 
@@ -9,6 +8,8 @@ namespace OrderClient_New
 	public class Android_WalletReader : TWalletLib.OsIndependentMifare1KReader
 	{
 		byte[] EmptyArr = new byte[16];
+		byte[] KeyA;
+		byte[] KeyB;
 
 		MifareClassic mfc;
 		Android.Content.Intent Currentintent;
@@ -40,7 +41,7 @@ namespace OrderClient_New
 						mfc.Connect();
 						this.Uid = DoReadUid();
 
-						if (this.ReadMifare(ref this.Card, true) == TWalletLib.ReadWriteMifareCardResult.Ok)
+						if (this.ReadMifare(ref this.Card, true) == TWalletLib.OsIndependentMifare1KReader.ReaderCarderrors.Process_was_successful)
 						{
 							TWalletLib.I_WalletCard wc = new TWalletLib.WalletCard();
 							wc.RawData = this.Card.RawData;
@@ -110,6 +111,57 @@ namespace OrderClient_New
 
 
 		}
+		public override bool LoadAllKeys()
+		{
+			byte CLA = 0, INS = 0, P1 = 0, P2 = 0;
+			GetLoadKeyCommand(ref CLA, ref INS, ref P1, ref P2, ref KeyA, true);
+			GetLoadKeyCommand(ref CLA, ref INS, ref P1, ref P2, ref KeyB, false);
+			return true;
+		}
+
+		public override bool DoAuthenticateOnBlock(int BlkNr, bool UseOldFormat)
+		{
+			bool result = false;
+			int Sector, Blk;
+			TWalletLib.MifareHelperClass.VirtualToPhysic(BlkNr, out Sector, out Blk, CurrentOffset);
+			if (KeyA == null)
+				LoadAllKeys();
+			try
+			{
+				if (UseOldFormat)
+					result = mfc.AuthenticateSectorWithKeyA(Sector, KeyA);
+				else
+					result = mfc.AuthenticateSectorWithKeyB(Sector, KeyB);
+			}
+			catch (Exception ex)
+			{
+				result = false;
+			}
+
+			return result;
+		}
+
+		public override bool DoWriteTrailingSector(int Sector, byte[] ba)
+		{
+			bool result = false;
+			if (KeyA == null)
+				LoadAllKeys();
+			try
+			{
+				if (mfc.AuthenticateSectorWithKeyA(Sector, KeyA))
+				{
+					mfc.WriteBlock(Sector * 4 + 3, ba);
+					result = true;
+				}
+			}
+			catch (Exception ex)
+			{
+				result = false;
+			}
+
+			return result;
+		}
+
 		public override bool InitReader()
 		{
 			return true;

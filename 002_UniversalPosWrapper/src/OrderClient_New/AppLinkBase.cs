@@ -11,7 +11,7 @@ using EPay;
 using UniversalPosWrapper;
 using static System.Net.WebRequestMethods;
 using TCoreLib;
-using static EPayModels;
+using EPayModels;
 using System.Text;
 using System.Linq;
 using Newtonsoft.Json;

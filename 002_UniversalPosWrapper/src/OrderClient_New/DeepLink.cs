@@ -10,7 +10,7 @@ using EPay;
 using UniversalPosWrapper;
 using static System.Net.WebRequestMethods;
 using TCoreLib;
-using static EPayModels;
+using EPayModels;
 using System.Text;
 using Newtonsoft.Json;
 using Android.Net;

@@ -1,7 +1,7 @@
 using System;
 using System.IO;
 using TCoreLib;
-using Translation;
+using static OsIndependentGuiLib.Translation;
 namespace OsIndependentGuiLib
 {
     public class AppSettingsClass

@@ -315,5 +315,9 @@ namespace OsIndependentGuiLib
         {
             CONNECTING, PROCESSING, ERROR, APPROVED, CANCELED, REFUNDED, DECLINED, FAILURE, REGISTERED
         }
+        public enum ModemodesEnum
+        {
+            BLUECODELIVE
+        }
     }
 }

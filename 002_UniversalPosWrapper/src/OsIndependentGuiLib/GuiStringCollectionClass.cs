@@ -16,12 +16,10 @@ using System.Collections.Generic;
 using System.Xml;
 
 using OsIndependentGuiLib;
-using OsIndependentMainEngine;
 using TCoreLib;
 using UniversalPosWrapper;
 using UniversalPosReloaded;
 
-using Adyen;
 using System.Linq;
 
 

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using System.Xml;
-using OsIndependentListView;
+using static OsIndependentGuiLib.OsIndependentListView;
 using TCoreLib;
 
 namespace OsIndependentGuiLib

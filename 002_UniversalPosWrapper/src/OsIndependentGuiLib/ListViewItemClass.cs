@@ -1,10 +1,13 @@
 using TCoreLib;
 using UniversalPosWrapper;
+using static OsIndependentGuiLib.OsIndependentUIItem;
 
 namespace OsIndependentGuiLib
 {
     public class ListViewItemClass : CreateButtonItem
     {
+        public enum PossibleSelectable { Normal }
+
         private static TColor SourceColor = GetColorByName(ColorDefintionClass.PossibleColor.splitorg.ToString());
         private static TColor DestColor = GetColorByName(ColorDefintionClass.PossibleColor.split.ToString());
         private static TColor MixColor = TColor.MixColor(SourceColor, DestColor);

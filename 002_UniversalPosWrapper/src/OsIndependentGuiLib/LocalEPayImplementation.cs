@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Adyen;
-using Adyen.Model.TerminalApi;
 using EPay;
 using EPay.Models;
 using TCoreLib;

@@ -217,7 +217,7 @@ namespace OsIndependentGuiLib
             {
                 if (tableEntry.EntryTyp != TableEntryClass.PossibleTableEntryType.create)
                 {
-                    if (tableEntry.EntryTyp != TableEntryClass.PossibleTableEntryType.Unbekannt)
+                    if (tableEntry.EntryTyp != TableEntryClass.PossibleTableEntryType.undefined)
                     {
                         if (tableEntry.EntryTyp != TableEntryClass.PossibleTableEntryType.voided)
                         {
@@ -249,7 +249,7 @@ namespace OsIndependentGuiLib
             {
                 if (tableEntry.EntryTyp != TableEntryClass.PossibleTableEntryType.create)
                 {
-                    if (tableEntry.EntryTyp != TableEntryClass.PossibleTableEntryType.Unbekannt)
+                    if (tableEntry.EntryTyp != TableEntryClass.PossibleTableEntryType.undefined)
                     {
                         if (tableEntry.EntryTyp != TableEntryClass.PossibleTableEntryType.voided)
                         {
@@ -284,7 +284,7 @@ namespace OsIndependentGuiLib
             {
                 if (tableEntry.EntryTyp != TableEntryClass.PossibleTableEntryType.create)
                 {
-                    if (tableEntry.EntryTyp != TableEntryClass.PossibleTableEntryType.Unbekannt)
+                    if (tableEntry.EntryTyp != TableEntryClass.PossibleTableEntryType.undefined)
                     {
                         if (tableEntry.EntryTyp != TableEntryClass.PossibleTableEntryType.voided)
                         {

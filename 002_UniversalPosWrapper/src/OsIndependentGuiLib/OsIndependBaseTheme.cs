@@ -58,6 +58,20 @@ namespace OsIndependentGuiLib
         /// now concrete basic methods
         /// ////////////////////////////////////////////////////////////////////////
 
+        // The trailing flag and selectable arguments have no field to go to; the call is forwarded without them.
+        public OsIndependentGroupBox CreateNewGroupBox(Object Parent, string name, string categorystate, string currentstate,
+                 float xpos, float ypos, float width, float height, float gridwidth, float gridheight, string templatename, bool extraflag)
+        {
+            return CreateNewGroupBox(Parent, name, categorystate, currentstate, xpos, ypos, width, height, gridwidth, gridheight, templatename);
+        }
+
+        public OsIndependentListView CreateNewList(Object parent, string name, string categorystate, string currentstate,
+                 float xpos, float ypos, float width, float height, string templatename, List<ListViewItemClass> items,
+                 bool extraflag1, bool extraflag2, ListViewItemClass.PossibleSelectable selectable)
+        {
+            return CreateNewList(parent, name, categorystate, currentstate, xpos, ypos, width, height, templatename, items);
+        }
+
         protected abstract String GetCurrentDeviceHardwareIdentifier();
 
         private void LoadMsrDefinitionsFromTheme(XmlDocument Doc)

@@ -1,23 +1,11 @@
 using System;
-using Android.App;
-using Android.Content;
 using NLog;
 using NLog.Targets;
 
 using OrderClient_New;
-using OrderLogicLib.BotManager;
-using OrderLogicLib;
-using OrderLogicLib.Language;
-using OrderLogicLib.Log;
 
 using TCoreLib;
-using Xamarin.Essentials;
 
-using Adyen.CloudCommunication;
-using Java.Net;
-using MessagePack.Internal;
-using OrderClient_New.HttpInterface;
-using static Android.Provider.Contacts;
 
 namespace OsIndependentGuiLib
 {

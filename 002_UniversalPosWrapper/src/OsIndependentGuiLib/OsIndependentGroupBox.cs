@@ -3,20 +3,8 @@ using OsIndependentGuiLib;
 using NLog;
 using NLog.Targets;
 
-using OrderClient_New;
-using OrderLogicLib.BotManager;
-using OrderLogicLib;
-using OrderLogicLib.Language;
-using OrderLogicLib.Log;
 
-using Android.App;
-using Android.Content;
-using Android.OS;
-using Android.Runtime;
-using Android.Views;
-using Android.Widget;
 using TCoreLib;
-using Xamarin.Essentials;
 
 
 namespace OsIndependentGuiLib

@@ -9,7 +9,6 @@ using UniversalPosWrapper;
 using System.Threading;
 using EPay.Models;
 using EPayModels;
-using Adyen.Model.TerminalApi;
 
 namespace OsIndependentGuiLib
 {
@@ -493,7 +492,7 @@ namespace OsIndependentGuiLib
 
             foreach (string SubType in CurrentElpayAction.PayformMappingDict.Keys)
             {
-                string SubTypeText = CurrentElpayAction.PayformMappingDict[SubType];
+                int SubTypeText = CurrentElpayAction.PayformMappingDict[SubType];
                 ElpayAnswer.SetKartenSubTyp(SubType, SubTypeText);
             }
 
@@ -589,7 +588,7 @@ namespace OsIndependentGuiLib
 
             foreach (string SubType in CurrentElpayAction.PayformMappingDict.Keys)
             {
-                string SubTypeText = CurrentElpayAction.PayformMappingDict[SubType];
+                int SubTypeText = CurrentElpayAction.PayformMappingDict[SubType];
                 ElpayAnswer.SetKartenSubTyp(SubType, SubTypeText);
             }
 

@@ -5,7 +5,6 @@ using UniversalPosWrapper;
 using TCoreLib;
 using Newtonsoft.Json;
 
-using POSProxies;
 
 namespace OsIndependentGuiLib
 {

@@ -1,5 +1,4 @@
 using System;
-using TEpayLib;
 using TCoreLib;
 
 namespace OsIndependentGuiLib;

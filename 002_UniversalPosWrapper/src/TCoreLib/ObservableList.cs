@@ -148,8 +148,9 @@ namespace TCoreLib
                     }
                     else
                     {
+                        T oldItem = _List[index];
                         _List[index] = value;
-                        NotifyCollectionChanged(NotifyCollectionChangedAction.Replace, value, index);
+                        NotifyCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Replace, value, oldItem, index));
                     }
                 }
             }

@@ -777,11 +777,10 @@ namespace TCoreLib
 
         public static int StringToInt(string value, int DefaultValue)
         {
-            int retValue = DefaultValue;
+            int retValue;
 
-            // The result of TryParse is discarded; the out value is returned whether or not
-            // parsing succeeded.
-            int.TryParse(value, NumberStyles.Any, CultureInfo.InvariantCulture, out retValue);
+            if (!int.TryParse(value, NumberStyles.Any, CultureInfo.InvariantCulture, out retValue))
+                retValue = DefaultValue;
 
             return retValue;
         }
@@ -848,11 +847,12 @@ namespace TCoreLib
 
         public static byte HexStringToByte(string value, byte DefaultValue)
         {
-            byte retValue = DefaultValue;
+            byte retValue;
 
             // NumberStyles.HexNumber accepts hex digits with optional surrounding spaces but no
             // "0x" prefix.
-            byte.TryParse(value, NumberStyles.HexNumber, CultureInfo.InvariantCulture, out retValue);
+            if (!byte.TryParse(value, NumberStyles.HexNumber, CultureInfo.InvariantCulture, out retValue))
+                retValue = DefaultValue;
 
             return retValue;
         }
@@ -865,9 +865,10 @@ namespace TCoreLib
 
         public static byte StringToByte(string value, byte DefaultValue)
         {
-            byte retValue = DefaultValue;
+            byte retValue;
 
-            byte.TryParse(value, NumberStyles.Any, CultureInfo.InvariantCulture, out retValue);
+            if (!byte.TryParse(value, NumberStyles.Any, CultureInfo.InvariantCulture, out retValue))
+                retValue = DefaultValue;
 
             return retValue;
         }
@@ -945,9 +946,10 @@ namespace TCoreLib
 
         public static long StringToLong(string value, long DefaultValue)
         {
-            long retValue = DefaultValue;
+            long retValue;
 
-            long.TryParse(value, NumberStyles.Any, CultureInfo.InvariantCulture, out retValue);
+            if (!long.TryParse(value, NumberStyles.Any, CultureInfo.InvariantCulture, out retValue))
+                retValue = DefaultValue;
 
             return retValue;
         }
@@ -959,9 +961,10 @@ namespace TCoreLib
 
         public static decimal StringToDecimal(string value, decimal DefaultValue)
         {
-            decimal retValue = DefaultValue;
+            decimal retValue;
 
-            decimal.TryParse(value, NumberStyles.Any, CultureInfo.InvariantCulture, out retValue);
+            if (!decimal.TryParse(value, NumberStyles.Any, CultureInfo.InvariantCulture, out retValue))
+                retValue = DefaultValue;
 
             return retValue;
         }
@@ -973,9 +976,10 @@ namespace TCoreLib
 
         public static double StringToDouble(string value, double DefaultValue)
         {
-            double retValue = DefaultValue;
+            double retValue;
 
-            double.TryParse(value, NumberStyles.Any, CultureInfo.InvariantCulture, out retValue);
+            if (!double.TryParse(value, NumberStyles.Any, CultureInfo.InvariantCulture, out retValue))
+                retValue = DefaultValue;
 
             return retValue;
         }
@@ -987,9 +991,10 @@ namespace TCoreLib
 
         public static float StringToFloat(string value, float DefaultValue)
         {
-            float retValue = DefaultValue;
+            float retValue;
 
-            float.TryParse(value, NumberStyles.Any, CultureInfo.InvariantCulture, out retValue);
+            if (!float.TryParse(value, NumberStyles.Any, CultureInfo.InvariantCulture, out retValue))
+                retValue = DefaultValue;
 
             return retValue;
         }

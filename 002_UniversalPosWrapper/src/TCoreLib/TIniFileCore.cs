@@ -193,7 +193,7 @@ namespace TCoreLib
                 {
                     m_Lines.Add("");
                 }
-                m_Lines[Index-1] = value;
+                m_Lines[Index] = value;
             }
             catch (Exception) { }
         }
@@ -458,13 +458,13 @@ namespace TCoreLib
                 }
                 m_Lines.Clear();
                 string Cont;
-                TCoreLib.TFile.ReadAllText(Filename, out Cont);
+                bool Found = TCoreLib.TFile.ReadAllText(Filename, out Cont);
                 Cont=Cont.Replace("\r", "");
                 m_Lines = Cont.Split('\n').ToList();
                 CalcSections();
                 m_FileName = Filename;
 
-                result = true;
+                result = Found;
             }
             catch (Exception)
             {

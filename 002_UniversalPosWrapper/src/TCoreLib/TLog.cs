@@ -185,7 +185,7 @@ public class TLog
     return Result;
     }
   
-  private const string LogNameProThreadString = "LogNameProThreadString";
+  private static System.Threading.AsyncLocal<string> LogNameProThread = new System.Threading.AsyncLocal<string>();
 
   public static void SetCurrentLogFileModuleName(string logname)
     {
@@ -193,7 +193,7 @@ public class TLog
       {
       try
       {
-      System.Runtime.Remoting.Messaging.CallContext.LogicalSetData(LogNameProThreadString, logname);
+      LogNameProThread.Value = logname;
       }
       catch (Exception) { }
       }
@@ -206,7 +206,7 @@ public class TLog
       {
       try
       {
-      object res = System.Runtime.Remoting.Messaging.CallContext.LogicalGetData(LogNameProThreadString);
+      object res = LogNameProThread.Value;
       if (res != null)
       {
       Result = (string)res;

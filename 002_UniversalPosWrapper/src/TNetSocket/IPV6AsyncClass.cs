@@ -3,7 +3,6 @@ using System.Xml;
 
 using Android.App;
 
-using Java.Lang;
 
 using OrderClient_New;
 using TNetSocket;

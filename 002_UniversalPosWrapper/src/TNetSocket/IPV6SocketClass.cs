@@ -230,7 +230,7 @@ namespace TNetSocket
 					result = false;
 				}
 				if (result) {
-					TelegrammBuilder.EvalueResultTag(AnswerXml, ref ResultCode, ref ResultText, out RequestCommand);
+					UniversalPosWrapper.TelegrammBuilder.EvalueResultTag(AnswerXml, ref ResultCode, ref ResultText, out RequestCommand);
 				} else {
 					RequestCommand = "";	
 				}

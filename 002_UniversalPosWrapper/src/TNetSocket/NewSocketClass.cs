@@ -204,7 +204,7 @@ namespace TNetSocket
 						}
                         
 						if (result) {
-							TelegrammBuilder.EvalueResultTag(AnswerXml, ref ResultCode, ref ResultText, out RequestCommand);
+							UniversalPosWrapper.TelegrammBuilder.EvalueResultTag(AnswerXml, ref ResultCode, ref ResultText, out RequestCommand);
 						}
                         
 					}

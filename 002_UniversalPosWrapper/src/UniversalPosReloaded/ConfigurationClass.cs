@@ -685,7 +685,7 @@ namespace UniversalPosReloaded
       var printerWidth = -1;
       if(DeviceSettingsDict.ContainsKey("printerwidth"))
       {
-        printerWidth = TConvertClass.StringToInt(DeviceSettingsDict["printerwidth"], defaultvalue:40);
+        printerWidth = TConvertClass.StringToInt(DeviceSettingsDict["printerwidth"], DefaultValue:40);
       }
 
       return printerWidth;
@@ -696,7 +696,7 @@ namespace UniversalPosReloaded
       var value = -1;
       if(DeviceSettingsDict.ContainsKey("merchantcopies"))
       {
-        value = TConvertClass.StringToInt(DeviceSettingsDict["merchantcopies"], defaultvalue:1);
+        value = TConvertClass.StringToInt(DeviceSettingsDict["merchantcopies"], DefaultValue:1);
       }
 
       return value;
@@ -707,7 +707,7 @@ namespace UniversalPosReloaded
       var value = false;
       if(DeviceSettingsDict.ContainsKey("merchantcopiesfirst"))
       {
-        value = TConvertClass.StringToBool(DeviceSettingsDict["merchantcopiesfirst"], defaultvalue: false);
+        value = TConvertClass.StringToBool(DeviceSettingsDict["merchantcopiesfirst"], DefaultValue: false);
       }
 
       return value;
@@ -718,7 +718,7 @@ namespace UniversalPosReloaded
       var value = -1;
       if(DeviceSettingsDict.ContainsKey("merchanterrorcopies"))
       {
-        value = TConvertClass.StringToInt(DeviceSettingsDict["merchanterrorcopies"], defaultvalue:1);
+        value = TConvertClass.StringToInt(DeviceSettingsDict["merchanterrorcopies"], DefaultValue:1);
       }
 
       return value;
@@ -729,7 +729,7 @@ namespace UniversalPosReloaded
       var value = -1;
       if(DeviceSettingsDict.ContainsKey("customercopies"))
       {
-        value = TConvertClass.StringToInt(DeviceSettingsDict["customercopies"], defaultvalue:1);
+        value = TConvertClass.StringToInt(DeviceSettingsDict["customercopies"], DefaultValue:1);
       }
 
       return value;
@@ -740,7 +740,7 @@ namespace UniversalPosReloaded
       var value = -1;
       if(DeviceSettingsDict.ContainsKey("customererrorcopies"))
       {
-        value = TConvertClass.StringToInt(DeviceSettingsDict["customererrorcopies"], defaultvalue:1);
+        value = TConvertClass.StringToInt(DeviceSettingsDict["customererrorcopies"], DefaultValue:1);
       }
 
       return value;
@@ -751,7 +751,7 @@ namespace UniversalPosReloaded
       var result = false;
       if(SettingDict.ContainsKey("webshopactive"))
       {
-        result = TConvertClass.StringToBool(SettingDict["webshopactive"], defaultvalue:false);
+        result = TConvertClass.StringToBool(SettingDict["webshopactive"], DefaultValue:false);
       }
 
       return result;

@@ -83,7 +83,8 @@ namespace UniversalPosReloaded
       Price = 41,
       BillNumber = 50,
       ByDate = 60,
-      ByTime = 61
+      ByTime = 61,
+      FavouriteState
     }
 
     [MessagePack.IgnoreMemberAttribute]

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Xml;
 using TCoreLib;
 using UniversalPosReloaded;
-using EPayModels = EPay.Models.AdyenTerminal;
 
 namespace UniversalPosWrapper
 {
@@ -31,7 +30,7 @@ namespace UniversalPosWrapper
 
         public string MerchantPassword = "";
 
-        public EPayModels.PossibleEpayProvider EpayProvider;
+        public EPay.Models.AdyenTerminal.PossibleEpayProvider EpayProvider;
         public PossibleEpaymentType EPaymentType;
 
         public int SubPaymentId;
@@ -94,7 +93,7 @@ namespace UniversalPosWrapper
             this.StoreId = XmlHelper.GetStringAttribute(Node, "storeid", this.StoreId);
 
             string ListType = XmlHelper.GetStringAttribute(Node, "epayprovider", "");
-            this.EpayProvider = TConvertClass.ToEnum<EPayModels.PossibleEpayProvider>(ListType, EPayModels.PossibleEpayProvider.GmbH42);
+            this.EpayProvider = TConvertClass.ToEnum<EPay.Models.AdyenTerminal.PossibleEpayProvider>(ListType, EPay.Models.AdyenTerminal.PossibleEpayProvider.GmbH42);
 
             this.Currency = XmlHelper.GetStringAttribute(Node, "currency", this.Currency);
             this.PrinterLineWidth = XmlHelper.GetIntAttribute(Node, "printerlinewidth", this.PrinterLineWidth);

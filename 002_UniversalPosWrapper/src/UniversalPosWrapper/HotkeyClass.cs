@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using ClassLibraryPosSystem;
 using OsIndependentGuiLib;
 using TCoreLib;
 using System.Xml;

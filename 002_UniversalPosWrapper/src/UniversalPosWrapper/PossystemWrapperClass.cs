@@ -12,7 +12,6 @@ using TNetSocket;
 using UniversalPosReloaded;
 using OsIndependentGuiLib;
 using TCoreLib;
-using EPay.Enums;
 using EPay.Models;
 using Newtonsoft.Json;
 

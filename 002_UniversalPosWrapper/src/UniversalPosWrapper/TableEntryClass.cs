@@ -1,7 +1,6 @@
 using System;
 using TCoreLib;
 using UniversalPosReloaded;
-using UniversalPosWrapper.SoftpayCustomClasses;
 using System.Xml;
 using System.Collections.Generic;
 

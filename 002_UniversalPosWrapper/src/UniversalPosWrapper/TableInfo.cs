@@ -1,5 +1,4 @@
 using System;
-using UniversalPosWrapper.SoftpayCustomClasses;
 using System.Collections.Generic;
 
 namespace UniversalPosWrapper

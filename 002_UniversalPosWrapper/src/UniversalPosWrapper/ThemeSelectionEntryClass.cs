@@ -11,6 +11,8 @@ namespace UniversalPosWrapper
 {
     public class ThemeSelectionEntryClass : StammdatumBaseClass, IListViewItem
     {
+        public const string TagNameString = "themeselection";
+
         public int Id { get; set; }
         public string ThemeName { get; set; } = "";
         public string DisplayString { get; set; } = "";

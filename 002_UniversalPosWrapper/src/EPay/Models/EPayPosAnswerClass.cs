@@ -3,7 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using TCoreLib;
-using static EPayModels;
+using EPayModels;
 
 namespace EPay.Models
 {

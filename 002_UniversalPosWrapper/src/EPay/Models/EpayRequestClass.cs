@@ -1,0 +1,7 @@
+namespace EPay.Models
+{
+    public class EpayRequestClass
+    {
+        public enum PossibleCardType { ReadUidCommand }
+    }
+}

@@ -1,0 +1,6 @@
+namespace OsIndependentGuiLib
+{
+    public interface I_OsIndependentUIItem
+    {
+    }
+}

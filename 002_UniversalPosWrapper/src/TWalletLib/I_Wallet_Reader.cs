@@ -1,0 +1,10 @@
+namespace TWalletLib
+{
+	public interface I_Wallet_Reader
+	{
+	}
+
+	public interface I_UUID_Reader
+	{
+	}
+}

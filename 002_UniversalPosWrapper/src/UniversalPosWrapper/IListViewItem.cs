@@ -1,0 +1,20 @@
+using System.Xml;
+
+namespace UniversalPosWrapper
+{
+    public interface IListViewItem
+    {
+        string GetDisplayString();
+        IListViewItem CreateFromNode(XmlNode SourceNode);
+        ColorDefintionClass.PossibleColor GetBackColor();
+        ColorDefintionClass.PossibleColor GetTextColor();
+        PossystemWrapperClass.PossibleItemType GetItemType();
+        string OverRuleBackColor();
+        string OverRuleForeColor();
+    }
+
+    public interface IMultiListViewItem : IListViewItem
+    {
+        bool GetSelectedState();
+    }
+}
