@@ -1,0 +1,113 @@
+// The host's part of Android for the app, through the Android stand-in: it creates MainActivity, runs its life
+// cycle, shows the views on screen, and touches, types and presses back the way a user's input reaches the app.
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using Android.Views;
+using Android.Widget;
+using OrderClient_New;
+
+namespace Launcher
+{
+    public class Host
+    {
+        public MainActivity Activity { get; private set; }
+
+        public void Start()
+        {
+            Activity = new MainActivity();
+            Activity.PerformCreate(null);
+            Activity.PerformStart();
+            Activity.PerformResume();
+        }
+
+        public void Stop()
+        {
+            Activity.PerformPause();
+            Activity.PerformStop();
+        }
+
+        // Each shown button and list (with its rows) in screen order, as "kind name: text" lines, nested in its group box.
+        public List<string> Screen()
+        {
+            var lines = new List<string>();
+            Walk(Activity.FindViewById<FrameLayout>(Resource.Id.FrameLayoutInMain), "", lines, null);
+            return lines;
+        }
+
+        // Touches the shown button whose name or text is given, or the list row showing that text; false if none is shown.
+        public bool Click(string nameOrText)
+        {
+            var found = new List<View>();
+            Walk(Activity.FindViewById<FrameLayout>(Resource.Id.FrameLayoutInMain), "", new List<string>(), view =>
+                Name(view) == nameOrText || (view is TextView text && text.Text == nameOrText) ? view : null, found);
+            if (found.Count == 0) return false;
+            View target = found[0];
+            if (target.Parent is ListView list)
+            {
+                int row = 0;
+                while (list.GetChildAt(row) != target) row++;
+                int y = 0;
+                while (list.PointToPosition(1, y) != row) y++;
+                Touch(list, 1, y);
+            }
+            else Touch(target, 1, 1);
+            return true;
+        }
+
+        // Typed keys reach the app as a hardware keyboard's do.
+        public void Type(string text)
+        {
+            foreach (char c in text.ToUpperInvariant())
+            {
+                Keycode code = char.IsDigit(c) ? Keycode.Num0 + (c - '0') : char.IsLetter(c) ? Keycode.A + (c - 'A') : c == '.' ? Keycode.Period : Keycode.Space;
+                Activity.DispatchKeyEvent(new KeyEvent(KeyEventActions.Down, code));
+                Activity.DispatchKeyEvent(new KeyEvent(KeyEventActions.Up, code));
+            }
+        }
+
+        public void Back()
+        {
+            Activity.OnBackPressed();
+        }
+
+        static void Touch(View view, float x, float y)
+        {
+            long now = Environment.TickCount64;
+            view.DispatchTouchEvent(MotionEvent.Obtain(now, now, MotionEventActions.Down, x, y, 0));
+            view.DispatchTouchEvent(MotionEvent.Obtain(now, now + 10, MotionEventActions.Up, x, y, 0));
+        }
+
+        // The app's name of a button or list; views carry no names of their own.
+        static string Name(View view)
+        {
+            if (view is Android_ButtonBase)
+                return ((OsIndependentGuiLib.OsIndependentButton)typeof(Android_ButtonBase).GetField("ParentButton", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view)).Name;
+            if (view is Android_ListViewBase list && list.Adapter is Android_TableSource source) return source.Parent.Name;
+            return null;
+        }
+
+        static void Walk(ViewGroup group, string indent, List<string> lines, Func<View, View> match, List<View> found = null)
+        {
+            for (int i = 0; i < group.ChildCount; i++)
+            {
+                View view = group.GetChildAt(i);
+                if (!view.IsShown) continue;
+                if (match != null && match(view) != null) found.Add(view);
+                if (view is Android_GroupBoxBase box)
+                {
+                    lines.Add(indent + "groupbox");
+                    Walk(box, indent + "  ", lines, match, found);
+                }
+                else if (view is Android_ButtonBase button) lines.Add(indent + "button " + Name(view) + ": " + button.Text);
+                else if (view is ListView list)
+                {
+                    lines.Add(indent + "list " + Name(view));
+                    Walk(list, indent + "  ", lines, match, found);
+                }
+                else if (view is TextView text) lines.Add(indent + "row: " + text.Text);
+                else if (view is ViewGroup inner) Walk(inner, indent, lines, match, found);
+            }
+        }
+    }
+}
