@@ -1,0 +1,60 @@
+// Starts the app the way the launcher does, in a fresh HOME, with its settings pointing at the POS server
+// stand-in on a free loopback port. The app's engine is global, so tests that start it do not run in parallel.
+using System;
+using System.IO;
+using Launcher;
+using OsIndependentGuiLib;
+using PosStandIn;
+using TCoreLib;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace OrderClient.Tests
+{
+    public sealed class AppHost : IDisposable
+    {
+        public readonly Host Host = new Host();
+        public readonly PosServer Server;
+        public readonly string Home = Path.Combine(Path.GetTempPath(), "orderclient-" + Guid.NewGuid().ToString("N"));
+        public readonly int Port;
+
+        // settings: the rest of orderclient_settings.txt after "ip§port", e.g. "§1235"; null writes no settings file.
+        public AppHost(string settings = "§1235", bool start = true)
+        {
+            Directory.CreateDirectory(Home);
+            Environment.SetEnvironmentVariable("HOME", Home);
+            string data = Path.Combine(Home, "posdata");
+            CopyFolder(Path.Combine(AppContext.BaseDirectory, "posdata"), data);
+            Server = new PosServer(data);
+            Port = Server.Start(0);
+            if (settings != null)
+            {
+                string file = TLog.BuildFileName("orderclient_settings.txt", AppSettingsClass.ApplicationName, TFile.PossibleFileType.Settings);
+                Directory.CreateDirectory(Path.GetDirectoryName(file));
+                File.WriteAllText(file, "127.0.0.1§" + Port + settings);
+            }
+            if (start) Host.Start();
+        }
+
+        public OsIndependentMainEngine Engine => OsIndependentMainEngine.GlobEngine;
+
+        public string Screen => string.Join("\n", Host.Screen());
+
+        public void Dispose()
+        {
+            try { Host.Stop(); } catch (Exception) { }
+            Server.Stop();
+        }
+
+        static void CopyFolder(string from, string to)
+        {
+            foreach (string file in Directory.GetFiles(from, "*", SearchOption.AllDirectories))
+            {
+                string target = Path.Combine(to, Path.GetRelativePath(from, file));
+                Directory.CreateDirectory(Path.GetDirectoryName(target));
+                File.Copy(file, target);
+            }
+        }
+    }
+}
