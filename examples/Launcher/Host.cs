@@ -1,11 +1,15 @@
 // The host's part of Android for the app, through the Android stand-in: it creates MainActivity, runs its life
-// cycle, shows the views on screen, and touches, types and presses back the way a user's input reaches the app.
+// cycle, shows the views on screen, and touches, types and presses back the way a user's input reaches the app;
+// codes, cards and tags reach the device's readers.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
+using Android.Nfc;
 using Android.Views;
 using Android.Widget;
+using GalvoniaSdk;
 using OrderClient_New;
+using ZXing.Mobile;
 
 namespace Launcher
 {
@@ -15,6 +19,11 @@ namespace Launcher
 
         public void Start()
         {
+            // The device: an Om7 terminal (its SDK's Java side is part of its firmware) with an NFC reader.
+            Om7Terminal.Install("OM7", "OM7-0001", "OM7", 30, 4);
+            if (NfcAdapter.Device == null) NfcAdapter.Device = new NfcAdapter();
+            // Android gives the app its own files folder; here it is the user's documents folder.
+            System.IO.Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.Personal, Environment.SpecialFolderOption.DoNotVerify));
             Activity = new MainActivity();
             Activity.PerformCreate(null);
             Activity.PerformStart();
@@ -43,6 +52,8 @@ namespace Launcher
                 Name(view) == nameOrText || (view is TextView text && text.Text == nameOrText) ? view : null, found);
             if (found.Count == 0) return false;
             View target = found[0];
+            // A user waits until a screen just opened takes touches.
+            for (int i = 0; i < 40 && !OsIndependentGuiLib.OsIndependentMainEngine.GlobEngine.ScreenLongEnoughOpenToTouch(); i++) System.Threading.Thread.Sleep(50);
             if (target.Parent is ListView list)
             {
                 int row = 0;
@@ -69,6 +80,28 @@ namespace Launcher
         public void Back()
         {
             Activity.OnBackPressed();
+        }
+
+        // A code held in front of the device: the camera scanner's screen reads it when one is open, else the
+        // terminal's barcode scanner when it scans; false if nothing reads it.
+        public bool Scan(string code)
+        {
+            MobileBarcodeScanner scanner = MobileBarcodeScanner.Scanning;
+            if (scanner == null) return Om7Terminal.Scan(code);
+            scanner.Deliver(new ZXing.Result(code, null, null, ZXing.BarcodeFormat.QR_CODE));
+            return true;
+        }
+
+        // A card swiped through the terminal's stripe reader; false if no reading session takes it.
+        public bool Swipe(string track1, string track2, string track3)
+        {
+            return Om7Terminal.Swipe(track1, track2, track3);
+        }
+
+        // An NFC tag with the uid (hex) held to the device; false if no activity takes tags.
+        public bool Nfc(string uid)
+        {
+            return NfcAdapter.Device.DiscoverTag(new Tag(Convert.FromHexString(uid)));
         }
 
         static void Touch(View view, float x, float y)

@@ -2,14 +2,15 @@
 // working server speaking the client's protocol (shared/docs/PROTOCOL.md). It listens on 127.0.0.1 only, on one
 // port for both transports: telegram lines over plain TCP (BridgeMode off; one request per line, answers start with
 // <?xml version="1.0" encoding="UTF-8" ?> and end with "</fortythreedataexchange>\n", non-ASCII as &#x..;) and
-// HTTP POST /command and /callback (BridgeMode on; the same telegrams as the body).
+// HTTP POST /command and /callback (BridgeMode on; the same telegrams as the body; any other path is answered
+// alike, and HttpPaths keeps the paths posted to).
 // Waiters, articles, families, settlements, room layout, report lists and the configuration come from the data
 // folder: lists/<command>.xml is the payload answering that list command, configuration.xml the <configuration>,
-// other files are served by getfile and stored by writefile. Open tables, their entries and the paid tables are
-// kept in memory: orderarticle makes an entry from the article (by plu or ean), quantity and price; cancelentry
-// lowers or removes it; paytable archives the table and answers tablepaid/tablearchived and a printerjob; reports
-// sum the paid tables. A waiter with a password gets the getwaiterpassword callback (code 3013). Any other command
-// is answered with code 0 and an empty result (and logged).
+// other files are served by getfile, stored by writefile and listed (name, size) by getfilelist. Open tables, their
+// entries and the paid tables are kept in memory: orderarticle makes an entry from the article (by plu or ean),
+// quantity and price; cancelentry lowers or removes it; paytable archives the table and answers tablepaid/
+// tablearchived and a printerjob; reports sum the paid tables. A waiter with a password gets the getwaiterpassword
+// callback (code 3013). Any other command is answered with code 0 and an empty result (and logged).
 // Error codes (positive: the client shows them as FunctionError): 7 unknown waiter, article, entry, table number or
 // settlement; 8 wrong password; 13 no table open; 15 no waiter logged in; 316 file not found or not writable;
 // -1 a telegram it cannot read or answer.
@@ -67,6 +68,8 @@ namespace PosStandIn
         private readonly List<TcpClient> Clients = new List<TcpClient>();
         private readonly object StateLock = new object();
         private readonly Dictionary<string, Session> Sessions = new Dictionary<string, Session>();
+        /// <summary>The path of every HTTP POST received (BridgeMode on), in order.</summary>
+        public readonly List<string> HttpPaths = new List<string>();
         private readonly Dictionary<string, Table> OpenTables = new Dictionary<string, Table>();
         private readonly List<Table> PaidTables = new List<Table>();
         private int NextEntryId = 1;
@@ -117,6 +120,10 @@ namespace PosStandIn
             }
             catch (ObjectDisposedException)
             {
+            }
+            catch (InvalidOperationException)
+            {
+                // stopped before the first accept
             }
         }
 
@@ -203,6 +210,10 @@ namespace PosStandIn
             if (requestLine.StartsWith("POST "))
             {
                 Log("HTTP " + requestLine.Split(' ')[1]);
+                lock (HttpPaths)
+                {
+                    HttpPaths.Add(requestLine.Split(' ')[1]);
+                }
                 answer = Handle(Encoding.UTF8.GetString(body));
             }
             else
@@ -355,6 +366,10 @@ namespace PosStandIn
                     return GetFile(parameters);
                 case "writefile":
                     return WriteFile(parameters);
+                case "getfilelist":
+                    string folder = DataPath(Text(parameters, "path"));
+                    return Ok(name, new XElement("files", folder == null || !Directory.Exists(folder) ? null : Directory.GetFiles(folder, Text(parameters, "types"))
+                        .Select(f => new XElement("file", new XAttribute("name", Path.GetFileName(f)), new XAttribute("size", new FileInfo(f).Length)))));
                 case "printtext":
                     Log("printer: " + Text(parameters, "text").Replace("\n", "\n    "));
                     return Ok(name);

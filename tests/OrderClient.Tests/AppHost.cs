@@ -22,7 +22,8 @@ namespace OrderClient.Tests
         // settings: the rest of orderclient_settings.txt after "ip§port", e.g. "§1235"; null writes no settings file.
         public AppHost(string settings = "§1235", bool start = true)
         {
-            Directory.CreateDirectory(Home);
+            // The app's folder is SpecialFolder.Personal, on Unix $HOME/Documents; without it .NET answers "" (the working folder).
+            Directory.CreateDirectory(Path.Combine(Home, "Documents"));
             Environment.SetEnvironmentVariable("HOME", Home);
             string data = Path.Combine(Home, "posdata");
             CopyFolder(Path.Combine(AppContext.BaseDirectory, "posdata"), data);

@@ -18,12 +18,14 @@ namespace Com.Fenvivia.Galvonia.Sdk.Barcode
 		/// <summary>
 		/// Takes no data, so a failed scan carries no reason to the listener.
 		/// </summary>
+		[Register ("onScanFailed", "()V", "GetOnScanFailedHandler:Com.Fenvivia.Galvonia.Sdk.Barcode.IBarcodeResultListenerInvoker, BindingOm7SDK")]
 		void OnScanFailed();
 
 		/// <summary>
 		/// Receives the scan's BarcodeResultData; when the call comes from Java through
 		/// n_OnScanResult, that object is wrapped without taking ownership.
 		/// </summary>
+		[Register ("onScanResult", "(Lcom/fenvivia/galvonia/sdk/barcode/BarcodeResultData;)V", "GetOnScanResult_Lcom_fenvivia_galvonia_sdk_barcode_BarcodeResultData_Handler:Com.Fenvivia.Galvonia.Sdk.Barcode.IBarcodeResultListenerInvoker, BindingOm7SDK")]
 		void OnScanResult(global::Com.Fenvivia.Galvonia.Sdk.Barcode.BarcodeResultData p0);
 	}
 	

@@ -252,7 +252,7 @@ namespace OsIndependentGuiLib
 
                 case "Setting_DemoServer1_Btn":
                     {                      
-                        SlotToExec=  Slots.PossibleSlots.internaldemoserver1.ToString() + "\n" +
+                        SlotToExec=  Slots.PossibleSlots.internaldemoserver1.ToString() + "@4242§203.0.113.10§1313\n" +
                                     Slots.PossibleSlots.onactivatestate.ToString() + "@SettingSubScreen.WithPassword";
                         break;
                     }                

@@ -1,5 +1,6 @@
 using System;
 using TCoreLib;
+using UniversalPosWrapper;
 
 namespace OsIndependentGuiLib
 {
@@ -21,7 +22,16 @@ namespace OsIndependentGuiLib
 
         public enum PossibleBuilder { listprinter, listroomlayout, listavailablethemes }
 
+        private const string ScreenCategory = "Screen";
+
         public bool AppExitIsRunning { get; private set; }
+
+        // the screen a sub screen (ask, error, report ...) returns to when it is closed
+        private string ScreenBeforeSubScreen = "";
+
+        private OsIndependentMainEngine Engine { get { return OsIndependentMainEngine.GlobEngine; } }
+        private GuiStringCollectionClass GuiVariables { get { return Engine.GuiVariables; } }
+        private AppSettingsClass AppSettings { get { return Engine.AppSettings; } }
 
         public void ExecuteFunction(string FunctionText)
         {
@@ -34,21 +44,370 @@ namespace OsIndependentGuiLib
                 string SlotName = ParameterPos < 0 ? SlotLine : SlotLine.Substring(0, ParameterPos);
                 string Parameter = ParameterPos < 0 ? "" : SlotLine.Substring(ParameterPos + 1);
 
-                PossibleSlots Slot;
-                if (!Enum.TryParse(SlotName, out Slot))
+                if (!Enum.IsDefined(typeof(PossibleSlots), SlotName))
                 {
                     TLog.Error("ExecuteFunction: unknown slot " + SlotName);
+                    continue;
                 }
+                ExecuteSlot((PossibleSlots)Enum.Parse(typeof(PossibleSlots), SlotName), Parameter);
+            }
+        }
+
+        private void ExecuteSlot(PossibleSlots Slot, string Parameter)
+        {
+            switch (Slot)
+            {
+                case PossibleSlots.onactivatestate:
+                    ActivateState(TConvertClass.VorKomma(Parameter, "."), TConvertClass.NachKomma(Parameter, "."));
+                    break;
+                case PossibleSlots.onscreenopen:
+                    ScreenBeforeSubScreen = "";
+                    ActivateState(ScreenCategory, Parameter);
+                    break;
+                case PossibleSlots.onsubscreenopen:
+                    if (ScreenBeforeSubScreen == "")
+                    {
+                        ScreenBeforeSubScreen = GuiVariables.GetCurrentStateValue(ScreenCategory);
+                    }
+                    ActivateState(ScreenCategory, Parameter);
+                    break;
+                case PossibleSlots.onsubscreenclose:
+                    CloseSubScreen();
+                    break;
+                case PossibleSlots.onrefreshlist:
+                case PossibleSlots.onfilllist:
+                    foreach (string ListName in Parameter.Split('.'))
+                    {
+                        OrderListStateClass.PossibleList List = OrderListStateClass.PossibleListFromString(ListName);
+                        if (Slot == PossibleSlots.onrefreshlist)
+                        {
+                            RefreshListData(List);
+                        }
+                        GuiVariables.UpdateList(List);
+                    }
+                    break;
+                case PossibleSlots.ondigithit:
+                    string LineEdit = GuiVariables.GetInternalDeleteOnNextInput() ? "" : GuiVariables.GetValue(GuiStringCollectionClass.LineEditString);
+                    GuiVariables.SetInternalDeleteOnNextInput(false);
+                    GuiVariables.SetLineEdit(LineEdit + Parameter);
+                    break;
+                case PossibleSlots.onbackspace:
+                    string Text = GuiVariables.GetValue(GuiStringCollectionClass.LineEditString);
+                    GuiVariables.SetInternalDeleteOnNextInput(false);
+                    GuiVariables.SetLineEdit(Text.Substring(0, Math.Max(Text.Length - 1, 0)));
+                    break;
+                case PossibleSlots.onsetlineedit:
+                    GuiVariables.SetLineEdit(Parameter);
+                    break;
+                case PossibleSlots.onshowerror:
+                    // N.(ND)|text|detail
+                    Engine.OsIndependentMainEngine_FunctionError(TConvertClass.StringToInt(TConvertClass.VorKomma(Parameter, ".")), TConvertClass.NachKomma(Parameter, "."));
+                    break;
+                case PossibleSlots.onreject:
+                    CloseSubScreen();
+                    AnswerCallback(Engine.ActiveCallbackName, false, "");
+                    break;
+                case PossibleSlots.internalclearerror:
+                    GuiVariables.SetErrorTextValue("");
+                    CloseSubScreen();
+                    break;
+                case PossibleSlots.onappexit:
+                    AppExitIsRunning = true;
+                    Engine.ExitNLog();
+                    Engine.TerminateProgramNow();
+                    break;
+                case PossibleSlots.internalenterip:
+                    AppSettings.ServerIp = InputValue(Parameter);
+                    AppSettings.SaveSettings();
+                    break;
+                case PossibleSlots.internalenterport:
+                    AppSettings.ServerPort = TConvertClass.StringToInt(InputValue(Parameter));
+                    AppSettings.SaveSettings();
+                    break;
+                case PossibleSlots.internalenterdeviceid:
+                    AppSettings.DeviceId = TConvertClass.StringToInt(InputValue(Parameter));
+                    AppSettings.SaveSettings();
+                    break;
+                case PossibleSlots.internalenterposx:
+                    AppSettings.PosX = TConvertClass.StringToInt(InputValue(Parameter));
+                    AppSettings.SaveSettings();
+                    break;
+                case PossibleSlots.internalenterposy:
+                    AppSettings.PosY = TConvertClass.StringToInt(InputValue(Parameter));
+                    AppSettings.SaveSettings();
+                    break;
+                case PossibleSlots.internalenterposwidth:
+                    AppSettings.PosWidth = TConvertClass.StringToInt(InputValue(Parameter));
+                    AppSettings.SaveSettings();
+                    break;
+                case PossibleSlots.internalenterposheight:
+                    AppSettings.PosHeight = TConvertClass.StringToInt(InputValue(Parameter));
+                    AppSettings.SaveSettings();
+                    break;
+                case PossibleSlots.internalsetmasterpassword:
+                    AppSettings.MasterPasswort = TConvertClass.StringToInt(InputValue(Parameter));
+                    AppSettings.SaveSettings();
+                    break;
+                case PossibleSlots.internalenterpassword:
+                    GuiVariables.SetInternalEnteredPassword(InputValue(Parameter));
+                    if (GuiVariables.CheckInternalEnteredPasswordCorrect())
+                    {
+                        GuiVariables.SetLineEditIsSecret(false);
+                        ActivateState("SettingSubScreen", "WithPassword");
+                    }
+                    break;
+                case PossibleSlots.internaltogglebridgemode:
+                    AppSettings.BridgeMode = !AppSettings.BridgeMode;
+                    AppSettings.SaveSettings();
+                    break;
+                case PossibleSlots.internaltoggleusenfc:
+                    AppSettings.UseNfc = !AppSettings.UseNfc;
+                    AppSettings.SaveSettings();
+                    break;
+                case PossibleSlots.internaltogglechecknetworkconnectivity:
+                    AppSettings.CheckNetworkConnectivity = !AppSettings.CheckNetworkConnectivity;
+                    AppSettings.SaveSettings();
+                    break;
+                case PossibleSlots.internaldemoserver1:
+                    // id§host§port
+                    string[] Server = Parameter.Split('§');
+                    if (Server.Length < 3)
+                    {
+                        TLog.Error("ExecuteFunction: internaldemoserver1 needs id§host§port, got " + Parameter);
+                        break;
+                    }
+                    AppSettings.DeviceId = TConvertClass.StringToInt(Server[0]);
+                    AppSettings.ServerIp = Server[1];
+                    AppSettings.ServerPort = TConvertClass.StringToInt(Server[2]);
+                    AppSettings.SaveSettings();
+                    break;
+                case PossibleSlots.internalselectprinterdevice:
+                    if (Parameter != "")
+                    {
+                        AppSettings.PrinterName = Parameter;
+                    }
+                    Engine.GlobPrinter.DeviceName = AppSettings.PrinterName;
+                    AppSettings.SaveSettings();
+                    break;
+                case PossibleSlots.internalprinterbutton:
+                    ActivateState(ScreenCategory, "PrinterScreen");
+                    break;
+                case PossibleSlots.internalsavealllogs:
+                    Engine.GetPosSystem().WriteAllLogs();
+                    break;
+                case PossibleSlots.internaldeletealllogs:
+                    TLog.DeleteAllLogs(TLog.ApplicationName);
+                    break;
+                case PossibleSlots.internalscansettings:
+                    Engine.GlobScanner.CurrentContext = OsIndependentScanner.PossibleScanningContext.ProgrammSettings;
+                    Engine.GlobScanner.DoScan("");
+                    break;
+                case PossibleSlots.internalshowwifisettings:
+                    Engine.ShowWifiSettings();
+                    break;
+                case PossibleSlots.internalshowbluetoothsettings:
+                    Engine.ShowBluetoothSettings();
+                    break;
+                case PossibleSlots.internalupdateapp:
+                    Engine.UpdateApp();
+                    break;
+                case PossibleSlots.internalstartkasse:
+                    Engine.ConnectPossystemEvents();
+                    Engine.GetPosSystem().ResumeDevice();
+                    break;
+                case PossibleSlots.internalondevicepoweron:
+                    if (!Engine.NonWorkingStates().Contains(Engine.GetProgramState()))
+                    {
+                        Engine.GetPosSystem().ResumeDevice();
+                    }
+                    break;
+                case PossibleSlots.internalondevicepoweroff:
+                    if (!Engine.NonWorkingStates().Contains(Engine.GetProgramState()))
+                    {
+                        Engine.GetPosSystem().SuspendDevice();
+                    }
+                    break;
+                case PossibleSlots.ontable:
+                    // T.P, or the table number typed in the line edit
+                    int Table = 0;
+                    int Party = 1;
+                    PossystemWrapperClass.CalcTableAndPartyFromLineInputString(InputValue(Parameter), ref Table, ref Party);
+                    Engine.GetPosSystem().OpenTable(Table, Party);
+                    break;
+                case PossibleSlots.onwaiterlogoff:
+                    Engine.GetPosSystem().LogoutWaiter();
+                    break;
+                case PossibleSlots.onmenucard:
+                    if (Parameter != "")
+                    {
+                        GuiVariables.SetMenuCardNumber(TConvertClass.StringToInt(Parameter));
+                        GuiVariables.PushMenuCardNumber(GuiVariables.GetMenuCardNumber());
+                    }
+                    ActivateState(GuiStringCollectionClass.MenuCardNumberString, TConvertClass.IntToString(GuiVariables.GetMenuCardNumber()));
+                    break;
+                case PossibleSlots.ontip:
+                    if ((Parameter == "") && (Engine.ActiveCallbackName != Slot.ToString()))
+                    {
+                        Engine.OsIndependentMainEngine_CallbackAskNumberString(Engine.Translate(OsIndependentMainEngine.PossibleTranlateProg.prg_entertipamount, "Tip"), GuiVariables.GetTipAmount(), true, Slot.ToString());
+                        break;
+                    }
+                    goto case PossibleSlots.getwaiterpassword;
+                case PossibleSlots.getwaiterpassword:
+                case PossibleSlots.gettipamount:
+                case PossibleSlots.bluecode:
+                case PossibleSlots.requestuuid:
+                case PossibleSlots.requestarticle:
+                case PossibleSlots.requestbillprinter:
+                case PossibleSlots.requestcurrency:
+                case PossibleSlots.requestdrawbackcurrency:
+                case PossibleSlots.requestselection:
+                case PossibleSlots.requesttare:
+                case PossibleSlots.requestwaiter:
+                    // the callbacks: answered with the parameter or the line edit
+                    string Value = InputValue(Parameter);
+                    CloseSubScreen();
+                    AnswerCallback(Slot.ToString(), true, Value);
+                    break;
+            }
+        }
+
+        private string InputValue(string Parameter)
+        {
+            return (Parameter != "") ? Parameter : GuiVariables.GetAndResetLineEdit();
+        }
+
+        private void ActivateState(string Category, string State)
+        {
+            if (Category == ScreenCategory)
+            {
+                Engine.LastScreenChangedTimeStamp = DateTime.Now;
+            }
+            GuiVariables.ActivateState(Category, State);
+        }
+
+        private void CloseSubScreen()
+        {
+            if (ScreenBeforeSubScreen != "")
+            {
+                ActivateState(ScreenCategory, ScreenBeforeSubScreen);
+                ScreenBeforeSubScreen = "";
+            }
+        }
+
+        private void AnswerCallback(string CallBackName, bool Accepted, string Value)
+        {
+            if (!Enum.IsDefined(typeof(PossibleSlots), CallBackName))
+            {
+                return;
+            }
+            Engine.SwitchBackToLastCallback();
+            GuiVariables.SetLineEditIsSecret(false);
+            GuiVariables.SetLineEditAcceptsLeadingZeros(false);
+            switch ((PossibleSlots)Enum.Parse(typeof(PossibleSlots), CallBackName))
+            {
+                case PossibleSlots.getwaiterpassword:
+                case PossibleSlots.gettipamount:
+                case PossibleSlots.bluecode:
+                case PossibleSlots.requestuuid:
+                    Engine.GetPosSystem().CallBackGetInputAnswer(Accepted, Value, CallBackName);
+                    break;
+                case PossibleSlots.requestarticle:
+                case PossibleSlots.requestbillprinter:
+                case PossibleSlots.requestcurrency:
+                case PossibleSlots.requestdrawbackcurrency:
+                case PossibleSlots.requestselection:
+                case PossibleSlots.requesttare:
+                case PossibleSlots.requestwaiter:
+                    Engine.GetPosSystem().CallBackRequestConstraintAnswer(Accepted, TConvertClass.StringToInt(Value), CallBackName, 0);
+                    break;
+                case PossibleSlots.ontip:
+                    if (Accepted)
+                    {
+                        GuiVariables.SetTipAmount(Value);
+                    }
+                    break;
+            }
+        }
+
+        private void RefreshListData(OrderListStateClass.PossibleList List)
+        {
+            PossystemWrapperClass PosSystem = Engine.GetPosSystem();
+            switch (List)
+            {
+                case OrderListStateClass.PossibleList.WaiterList:
+                    PosSystem.UpdateWaiterList();
+                    Engine.CreateButtons.UpdateWaiter();
+                    break;
+                case OrderListStateClass.PossibleList.FamGroupList:
+                    PosSystem.UpdateFamilyGroupList();
+                    Engine.CreateButtons.UpdateFamgroup();
+                    break;
+                case OrderListStateClass.PossibleList.FamilyList:
+                    PosSystem.UpdateFamilyList();
+                    break;
+                case OrderListStateClass.PossibleList.ArticleList:
+                    PosSystem.UpdateArticleList();
+                    break;
+                case OrderListStateClass.PossibleList.DepartmentList:
+                    PosSystem.UpdateDepartmentList();
+                    Engine.CreateButtons.UpdateDepartments();
+                    break;
+                case OrderListStateClass.PossibleList.HotkeyList:
+                    PosSystem.UpdateHotKeyList();
+                    Engine.CreateButtons.UpdateHotkeys();
+                    break;
+                case OrderListStateClass.PossibleList.ControlList:
+                    PosSystem.UpdateCourseControlList();
+                    Engine.CreateButtons.UpdateCourseControls();
+                    break;
+                case OrderListStateClass.PossibleList.PayformList:
+                    PosSystem.UpdateSettlementList();
+                    Engine.CreateButtons.UpdateSettlements();
+                    break;
+                case OrderListStateClass.PossibleList.TextModuleList:
+                    PosSystem.UpdateTextModuleList();
+                    break;
+                case OrderListStateClass.PossibleList.OpenTableList:
+                    PosSystem.UpdateOpenTableList();
+                    Engine.CreateButtons.UpdateOpenTables();
+                    break;
+                case OrderListStateClass.PossibleList.FavoriteList:
+                    PosSystem.UpdateArticleFavoriteList();
+                    Engine.CreateButtons.UpdateFavorites();
+                    break;
+                case OrderListStateClass.PossibleList.ArchivedTableList:
+                    PosSystem.UpdatePaidTableList();
+                    break;
+                case OrderListStateClass.PossibleList.WalkReportList:
+                    PosSystem.UpdateWalkReportList();
+                    break;
+                case OrderListStateClass.PossibleList.TablePointList:
+                    PosSystem.UpdateTablePointList();
+                    Engine.CreateButtons.UpdateTablePoints();
+                    break;
             }
         }
 
         public string ExecuteBuilder(ListViewItemClass Item, string BuilderName)
         {
-            return "";
+            if (!Enum.IsDefined(typeof(PossibleBuilder), BuilderName))
+            {
+                // no builder: the slot mapping names the slot itself
+                return BuilderName;
+            }
+            if (BuilderName == PossibleBuilder.listavailablethemes.ToString())
+            {
+                Engine.ThemeFileName = "theme_" + ((ThemeSelectionEntryClass)Item.Item).ThemeName + ".xml";
+                return PossibleSlots.internalstartkasse.ToString();
+            }
+            // listprinter, listroomlayout: the item carries its slot
+            return ((ContextMenuItem)Item.Item).SlotToExecute;
         }
 
         public void FillTextModulDataSource(string ModuleName)
         {
+            Engine.CreateButtons.UpdateTextModuleList(ModuleName);
+            GuiVariables.UpdateList(OrderListStateClass.PossibleList.TextModuleList, ModuleName);
         }
     }
 }

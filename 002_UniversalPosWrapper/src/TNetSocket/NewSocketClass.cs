@@ -135,6 +135,7 @@ namespace TNetSocket
 						string TXStrinToEncode = EncodeNonAsciiCharacters(SendString);
 						try {
 							sWriter.WriteLine(TXStrinToEncode);
+							sWriter.Flush();
 						}
 						catch (System.Exception e)
 						{

@@ -726,8 +726,8 @@ namespace UniversalPosWrapper
 	public class PosDataSortingClass : StammdatumBaseClass
 	{
 
-		[MessagePack.Key(0)] public String Name;
-		[MessagePack.Key(1)] private StammdatumBaseClass.PossibleDataSorting SortId;
+		[MessagePack.Key(1)] public String Name;
+		[MessagePack.Key(2)] private StammdatumBaseClass.PossibleDataSorting SortId;
 
 		public PosDataSortingClass() { }
 

@@ -89,7 +89,8 @@ namespace Android.Nfc
         }
     }
 
-    // A MIFARE Classic 1K tag: its id and 64 blocks of 16 bytes.
+    // A MIFARE Classic 1K tag: its id and 64 blocks of 16 bytes, as it leaves the factory: every sector's trailer
+    // (its last block) holds the transport keys A and B (FF..FF) and the default access bits.
     public sealed class Tag : Java.Lang.Object, Android.OS.IParcelable
     {
         readonly byte[] id;
@@ -98,7 +99,10 @@ namespace Android.Nfc
         public Tag(byte[] id)
         {
             this.id = id;
-            for (int block = 0; block < Blocks.Length; block++) Blocks[block] = new byte[16];
+            for (int block = 0; block < Blocks.Length; block++)
+                Blocks[block] = block % 4 == 3
+                    ? new byte[] { 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0x07, 0x80, 0x69, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF }
+                    : new byte[16];
         }
 
         public byte[] GetId()
@@ -110,9 +114,11 @@ namespace Android.Nfc
 
 namespace Android.Nfc.Tech
 {
+    // Reading or writing a block needs an authentication of its sector first; a failed one ends the last.
     public sealed class MifareClassic : Java.Lang.Object
     {
         readonly Tag tag;
+        int authenticatedSector = -1;
 
         MifareClassic(Tag tag)
         {
@@ -157,14 +163,23 @@ namespace Android.Nfc.Tech
         {
             lock (tag.Blocks)
             {
-                byte[] trailer = CheckedBlock(sectorIndex * 4 + 3);
+                authenticatedSector = -1;
+                byte[] trailer = Block(sectorIndex * 4 + 3);
                 for (int i = 0; i < 6; i++)
                     if (trailer[keyOffset + i] != key[i]) return false;
+                authenticatedSector = sectorIndex;
                 return true;
             }
         }
 
         byte[] CheckedBlock(int blockIndex)
+        {
+            byte[] block = Block(blockIndex);
+            if (blockIndex / 4 != authenticatedSector) throw new IOException("Transceive failed");
+            return block;
+        }
+
+        byte[] Block(int blockIndex)
         {
             if (!IsConnected) throw new InvalidOperationException("Not connected");
             if (blockIndex < 0 || blockIndex >= tag.Blocks.Length) throw new IndexOutOfRangeException("block out of bounds: " + blockIndex);
@@ -175,6 +190,17 @@ namespace Android.Nfc.Tech
 
 namespace Android.Bluetooth
 {
+    // The app encodes printer output in code page 437 (Encoding.GetEncoding(437)), which Android's runtime has; on
+    // .NET the legacy code pages come from CodePagesEncodingProvider, registered when this assembly loads.
+    static class CodePages
+    {
+        [System.Runtime.CompilerServices.ModuleInitializer]
+        internal static void Register()
+        {
+            System.Text.Encoding.RegisterProvider(System.Text.CodePagesEncodingProvider.Instance);
+        }
+    }
+
     public class BluetoothManager : Java.Lang.Object
     {
         internal BluetoothManager()
