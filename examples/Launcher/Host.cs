@@ -22,6 +22,11 @@ namespace Launcher
             // The device: an Om7 terminal (its SDK's Java side is part of its firmware) with an NFC reader.
             Om7Terminal.Install("OM7", "OM7-0001", "OM7", 30, 4);
             if (NfcAdapter.Device == null) NfcAdapter.Device = new NfcAdapter();
+            // Installed: the app (its deep link activity takes the payment apps' answers) and the payment apps, the
+            // Adyen Payments App boarded with the key of the stand-in POS data's Adyen terminal.
+            Android.Content.Context.InstallPackage(typeof(MainActivity).Assembly);
+            PaymentApps.PaymentAppActivity.Install();
+            PaymentApps.AdyenPaymentsApp.Board("standin-installation", new Adyen.Security.EncryptionCredentialDetails { KeyIdentifier = "standin", KeyVersion = 1, AdyenCryptoVersion = 1, Password = "standin-passphrase" });
             // Android gives the app its own files folder; here it is the user's documents folder.
             System.IO.Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.Personal, Environment.SpecialFolderOption.DoNotVerify));
             Activity = new MainActivity();
@@ -54,12 +59,15 @@ namespace Launcher
             View target = found[0];
             // A user waits until a screen just opened takes touches.
             for (int i = 0; i < 40 && !OsIndependentGuiLib.OsIndependentMainEngine.GlobEngine.ScreenLongEnoughOpenToTouch(); i++) System.Threading.Thread.Sleep(50);
-            if (target.Parent is ListView list)
+            View rowView = target;
+            while (rowView.Parent != null && !(rowView.Parent is ListView)) rowView = rowView.Parent;
+            if (rowView.Parent is ListView list)
             {
                 int row = 0;
-                while (list.GetChildAt(row) != target) row++;
+                while (list.GetChildAt(row) != rowView) row++;
                 int y = 0;
-                while (list.PointToPosition(1, y) != row) y++;
+                while (y < list.Height && list.PointToPosition(1, y) != row) y++;
+                if (y == list.Height) return false;   // scrolled out of sight
                 Touch(list, 1, y);
             }
             else Touch(target, 1, 1);

@@ -103,10 +103,22 @@ namespace Adyen.Model.TerminalApi
         public AmountsReq AmountsReq { get; set; }
     }
 
+    public enum PaymentType
+    {
+        Normal,
+        Refund
+    }
+
+    public class PaymentData
+    {
+        public PaymentType PaymentType { get; set; }
+    }
+
     public class PaymentRequest
     {
         public SaleData SaleData { get; set; }
         public PaymentTransaction PaymentTransaction { get; set; }
+        public PaymentData PaymentData { get; set; }
     }
 
     public class Response

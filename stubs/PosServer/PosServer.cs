@@ -4,16 +4,24 @@
 // <?xml version="1.0" encoding="UTF-8" ?> and end with "</fortythreedataexchange>\n", non-ASCII as &#x..;) and
 // HTTP POST /command and /callback (BridgeMode on; the same telegrams as the body; any other path is answered
 // alike, and HttpPaths keeps the paths posted to).
-// Waiters, articles, families, settlements, room layout, report lists and the configuration come from the data
+// Waiters, articles, families, settlements, room layout, menu cards, report lists and the configuration come from the data
 // folder: lists/<command>.xml is the payload answering that list command, configuration.xml the <configuration>,
 // other files are served by getfile, stored by writefile and listed (name, size) by getfilelist. Open tables, their
 // entries and the paid tables are kept in memory: orderarticle makes an entry from the article (by plu or ean),
 // quantity and price; cancelentry lowers or removes it; paytable archives the table and answers tablepaid/
 // tablearchived and a printerjob; reports sum the paid tables. A waiter with a password gets the getwaiterpassword
-// callback (code 3013). Any other command is answered with code 0 and an empty result (and logged).
+// callback (code 3013); ordering an article with a <parameters callback=..> child sends that callback, and the order
+// is made once the client answers it with code 0 (CallbackAnswers keeps every callback answer). subsequentinvoiceprint
+// prints a paid bill again. A settlement with device="epay" is paid by card: paytable asks the client to take the payment
+// (callback requestexternaldevicedata, its data in the format of the configuration's epayprotocol: 0 key=value lines
+// with amounts in minor units, 2 JSON); device="elpay" first asks for the card data (callback requestelpay, payformid
+// = the settlement). The client's answer settles the table when it carries error number 0 (CardAnswers keeps each
+// answer's data); otherwise the table stays open. Restoring a table paid by card (restorepaidtable) first asks the
+// client to void the card payment (AKTION=VOID with the payment's trace). Any other command is answered with code 0 and an empty result (and
+// logged).
 // Error codes (positive: the client shows them as FunctionError): 7 unknown waiter, article, entry, table number or
-// settlement; 8 wrong password; 13 no table open; 15 no waiter logged in; 316 file not found or not writable;
-// -1 a telegram it cannot read or answer.
+// settlement; 8 wrong password; 13 no table open; 15 no waiter logged in; 21 card payment declined or cancelled;
+// 316 file not found or not writable; -1 a telegram it cannot read or answer.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -54,12 +62,18 @@ namespace PosStandIn
             public string Settlement = "";
             public string PaidAt = "";
             public long PaidAmount;
+            public XElement CardPayment;
+            public string CardTrace = "";
+            public string Bill = "";
         }
 
         private class Session
         {
             public int WaiterId;
             public int PendingWaiterId;
+            public XElement CardPayment;
+            public XElement CardVoid;
+            public XElement PendingOrder;
             public Table Table;
         }
 
@@ -70,6 +84,10 @@ namespace PosStandIn
         private readonly Dictionary<string, Session> Sessions = new Dictionary<string, Session>();
         /// <summary>The path of every HTTP POST received (BridgeMode on), in order.</summary>
         public readonly List<string> HttpPaths = new List<string>();
+        /// <summary>The data of every requestexternaldevicedata answer (the card payment's outcome), in order.</summary>
+        public readonly List<string> CardAnswers = new List<string>();
+        /// <summary>Every callback answer received (a command with a code), as "name code=C key=value ...", in order.</summary>
+        public readonly List<string> CallbackAnswers = new List<string>();
         private readonly Dictionary<string, Table> OpenTables = new Dictionary<string, Table>();
         private readonly List<Table> PaidTables = new List<Table>();
         private int NextEntryId = 1;
@@ -155,6 +173,10 @@ namespace PosStandIn
             }
             catch (ObjectDisposedException)
             {
+            }
+            catch (NotSupportedException)
+            {
+                // Stop closed the connection while it was being read
             }
             finally
             {
@@ -270,6 +292,10 @@ namespace PosStandIn
                 Log("> " + device + " " + name + (code != null ? " code=" + code : "") + " " + (shown.Length > 200 ? shown.Substring(0, 200) + "..." : shown));
                 lock (StateLock)
                 {
+                    if (code != null)
+                    {
+                        CallbackAnswers.Add((name + " code=" + code + " " + shown).Trim());
+                    }
                     result = Dispatch(device, name, code, parameters);
                 }
             }
@@ -310,6 +336,13 @@ namespace PosStandIn
                 session = new Session();
                 Sessions.Add(device, session);
             }
+            if (code != null && name == Text(session.PendingOrder?.Element("parameters"), "callback"))
+            {
+                // the answer to the callback of an article being ordered: accepted, it is ordered
+                XElement order = session.PendingOrder;
+                session.PendingOrder = null;
+                return code == "0" ? OrderArticle(session, order) : Ok(name);
+            }
 
             switch (name)
             {
@@ -336,10 +369,23 @@ namespace PosStandIn
                 case "cancelentry":
                     return CancelEntry(parameters);
                 case "paytable":
-                    return PayTable(parameters);
+                    return PayTable(session, parameters, false);
+                case "requestelpay":
+                    return code == "0" ? CardPaymentCallback(session, Text(parameters, "track1")) : CardPaymentDeclined(session, "cancelled");
+                case "requestexternaldevicedata":
+                    return CardPaymentAnswer(session, code, parameters);
+                case "restorepaidtable":
+                    return RestorePaidTable(session, parameters, false);
                 case "closetables":
                     CloseTable(session);
                     return Ok(name);
+                case "subsequentinvoiceprint":
+                    Table billed = PaidTables.FirstOrDefault(t => t.BillNo == Int(parameters, "archiveid"));
+                    if (billed == null)
+                    {
+                        return Result(7, "unknown bill " + Text(parameters, "archiveid"), name);
+                    }
+                    return Ok(name, new XElement("actions", new XElement("printerjob", "Copy<crlf>" + billed.Bill)));
                 case "getopentableslist":
                     return Ok(name, new XElement("tables", OpenTables.Values
                         .Where(t => Text(parameters, "waiterid") == "" || t.WaiterId == Int(parameters, "waiterid"))
@@ -477,6 +523,12 @@ namespace PosStandIn
             {
                 return Result(7, "unknown article " + (Text(parameters, "plu") + " " + ean).Trim(), "orderarticle");
             }
+            if (article.Element("parameters") != null && parameters.Element("parameters") == null)
+            {
+                // an article with a callback is ordered once the client answers it
+                session.PendingOrder = new XElement("parameters", parameters.Attributes(), article.Element("parameters"));
+                return Result(3013, Text(article.Element("parameters"), "text"), "orderarticle", new XElement(article.Element("parameters")));
+            }
             Entry entry = new Entry
             {
                 Id = (NextEntryId++).ToString(CultureInfo.InvariantCulture),
@@ -512,7 +564,106 @@ namespace PosStandIn
             return Ok("cancelentry", new XElement("actions", EntryElement("articlechanged", table, entry)));
         }
 
-        private XElement PayTable(XElement parameters)
+        /// <summary>Whether the table is open (not paid).</summary>
+        public bool TableIsOpen(int tableNo, int partyNo)
+        {
+            lock (StateLock)
+            {
+                return OpenTables.ContainsKey(tableNo + "/" + partyNo);
+            }
+        }
+
+        /// <summary>Asks the client to take the card payment of the session's paytable.</summary>
+        private XElement CardPaymentCallback(Session session, string track1)
+        {
+            XElement pay = session.CardPayment;
+            Table table;
+            if (pay == null || !OpenTables.TryGetValue(Int(pay, "tableno") + "/" + Int(pay, "partyno"), out table))
+            {
+                return Result(13, "no card payment is waiting", "paytable");
+            }
+            long tip = Minor(pay, "tipamount", 0);
+            return CardRequest("PAY", TableAmount(table) + tip, tip, Int(pay, "settlementno"), track1, "");
+        }
+
+        /// <summary>The requestexternaldevicedata callback: amount (the tip included) and tip in minor units.</summary>
+        private XElement CardRequest(string action, long amount, long tip, int payform, string track1, string trace)
+        {
+            string guid = Guid.NewGuid().ToString("N");
+            XElement configuration = XElement.Load(Path.Combine(DataFolder, "configuration.xml"));
+            string data;
+            if (Text(configuration.Descendants("data").FirstOrDefault(d => Text(d, "key") == "epayprotocol"), "value") == "2")
+            {
+                data = "{\"action\":\"" + action + "\",\"amount\":" + Money(amount) + ",\"tip_amount\":" + Money(tip) + ",\"currency\":\"EUR\",\"payform_id\":"
+                    + payform + ",\"track1\":\"" + track1 + "\",\"trace\":\"" + trace + "\",\"guid\":\"" + guid + "\"}";
+            }
+            else
+            {
+                data = "AKTION=" + action + "\r\nBETRAG=" + amount + "\r\nTIP=" + tip + "\r\nCURRENCY=EUR\r\nPAYFORMID=" + payform
+                    + "\r\nSPUR1=" + track1 + "\r\nTRACE=" + trace + "\r\nGUID=" + guid;
+            }
+            return Result(3013, "card payment", "paytable", new XElement("parameters", new XAttribute("callback", "requestexternaldevicedata"),
+                new XAttribute("text", "Card " + action + " " + Money(amount)), new XAttribute("data", data)));
+        }
+
+        /// <summary>A table paid by card is restored once its card payment is voided.</summary>
+        private XElement RestorePaidTable(Session session, XElement parameters, bool voided)
+        {
+            Table table = PaidTables.FirstOrDefault(t => t.BillNo == Int(parameters, "billno"));
+            if (table == null)
+            {
+                return Result(7, "unknown bill " + Text(parameters, "billno"), "restorepaidtable");
+            }
+            if (!voided && table.CardTrace != "")
+            {
+                session.CardVoid = parameters;
+                return CardRequest("VOID", table.PaidAmount, 0, Int(table.CardPayment, "settlementno"), "", table.CardTrace);
+            }
+            PaidTables.Remove(table);
+            table.CardTrace = "";
+            OpenTables[table.TableNo + "/" + table.PartyNo] = table;
+            return Ok("restorepaidtable", TableElement(table, null));
+        }
+
+        /// <summary>Error number 0 in the answer (the first field of the key=value answer, error_number of JSON) settles the table.</summary>
+        private XElement CardPaymentAnswer(Session session, string code, XElement parameters)
+        {
+            string data = Text(parameters, "data");
+            CardAnswers.Add(data);
+            foreach (XElement printerJob in parameters.Descendants("printerjob"))
+            {
+                Log("printer " + Text(printerJob, "printerid") + ": " + Text(printerJob, "text").Replace("\n", "\n    "));
+            }
+            // Both key=value answers of the client hold the trace as their 8th field.
+            bool json = data.TrimStart().StartsWith("{");
+            string errorNumber = json ? System.Text.Json.Nodes.JsonNode.Parse(data)?["error_number"]?.ToString() : data.Split(';')[0];
+            string trace = json ? System.Text.Json.Nodes.JsonNode.Parse(data)?["trace_number"]?.ToString() : data.Split(';').ElementAtOrDefault(7);
+            XElement pay = session.CardPayment;
+            XElement restore = session.CardVoid;
+            if (code != "0" || errorNumber != "0" || (pay == null && restore == null))
+            {
+                return CardPaymentDeclined(session, data);
+            }
+            session.CardPayment = null;
+            session.CardVoid = null;
+            if (restore != null)
+            {
+                return RestorePaidTable(session, restore, true);
+            }
+            Table table = OpenTables[Int(pay, "tableno") + "/" + Int(pay, "partyno")];
+            table.CardPayment = pay;
+            table.CardTrace = trace ?? "";
+            return PayTable(session, pay, true);
+        }
+
+        private XElement CardPaymentDeclined(Session session, string reason)
+        {
+            session.CardPayment = null;
+            session.CardVoid = null;
+            return Result(21, "card payment declined: " + reason.Trim(), "paytable");
+        }
+
+        private XElement PayTable(Session deviceSession, XElement parameters, bool paidByCard)
         {
             Table table;
             if (!OpenTables.TryGetValue(Int(parameters, "tableno") + "/" + Int(parameters, "partyno"), out table))
@@ -523,6 +674,16 @@ namespace PosStandIn
             if (settlement == null)
             {
                 return Result(7, "unknown settlement " + Text(parameters, "settlementno"), "paytable");
+            }
+            if (!paidByCard && Text(settlement, "device") != "")
+            {
+                deviceSession.CardPayment = parameters;
+                if (Text(settlement, "device") == "elpay")
+                {
+                    return Result(3013, "card data", "paytable", new XElement("parameters", new XAttribute("callback", "requestelpay"),
+                        new XAttribute("text", Text(settlement, "name")), new XAttribute("payformid", Text(settlement, "id"))));
+                }
+                return CardPaymentCallback(deviceSession, "");
             }
             long amount = TableAmount(table);
             long tip = Minor(parameters, "tipamount", 0);
@@ -543,22 +704,23 @@ namespace PosStandIn
                     new XAttribute("tableno", table.TableNo), new XAttribute("partyno", table.PartyNo), new XAttribute("amount", amount)),
                 new XElement("tablearchived", new XAttribute("payamount", Money(amount)), new XAttribute("givenamount", Money(given)),
                     new XAttribute("tipamount", Money(tip)), new XAttribute("tablemaxamount", Money(amount))));
+            List<string> receipt = new List<string> { "Bill " + table.BillNo, "Table " + table.TableNo + "/" + table.PartyNo + "  " + table.PaidAt, "" };
+            receipt.AddRange(table.Entries.Select(e => Line(Quantity(e.Quantity) + " x " + e.Name, EntryAmount(e))));
+            receipt.Add("");
+            receipt.Add(Line("Total", amount));
+            receipt.Add(Line(table.Settlement, given));
+            if (tip != 0)
+            {
+                receipt.Add(Line("Tip", tip));
+            }
+            if (given > amount + tip)
+            {
+                receipt.Add(Line("Change", given - amount - tip));
+            }
+            table.Bill = string.Join("<crlf>", receipt);
             if (Flag(parameters, "printbill"))
             {
-                List<string> receipt = new List<string> { "Bill " + table.BillNo, "Table " + table.TableNo + "/" + table.PartyNo + "  " + table.PaidAt, "" };
-                receipt.AddRange(table.Entries.Select(e => Line(Quantity(e.Quantity) + " x " + e.Name, EntryAmount(e))));
-                receipt.Add("");
-                receipt.Add(Line("Total", amount));
-                receipt.Add(Line(table.Settlement, given));
-                if (tip != 0)
-                {
-                    receipt.Add(Line("Tip", tip));
-                }
-                if (given > amount + tip)
-                {
-                    receipt.Add(Line("Change", given - amount - tip));
-                }
-                actions.Add(new XElement("printerjob", string.Join("<crlf>", receipt)));
+                actions.Add(new XElement("printerjob", table.Bill));
             }
             return Ok("paytable", actions);
         }

@@ -42,6 +42,17 @@ namespace OrderClient.Tests
 
         public string Screen => string.Join("\n", Host.Screen());
 
+        // Clicks that run in tasks (start of the till, theme pick) end later: waits (bounded) until the condition holds.
+        public void Until(Func<bool> condition, int seconds = 10)
+        {
+            var watch = System.Diagnostics.Stopwatch.StartNew();
+            while (!condition())
+            {
+                if (watch.Elapsed.TotalSeconds > seconds) Assert.Fail("timed out waiting; screen:\n" + Screen);
+                System.Threading.Thread.Sleep(50);
+            }
+        }
+
         public void Dispose()
         {
             try { Host.Stop(); } catch (Exception) { }

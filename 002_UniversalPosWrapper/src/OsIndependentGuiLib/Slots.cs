@@ -17,7 +17,7 @@ namespace OsIndependentGuiLib
             onbackspace, ondigithit, onfilllist, onmenucard, onrefreshlist, onreject, onscreenopen, onsetlineedit,
             onshowerror, onsubscreenclose, onsubscreenopen, ontable, ontip, onwaiterlogoff, requestarticle,
             requestbillprinter, requestcurrency, requestdrawbackcurrency, requestselection, requesttare, requestuuid,
-            requestwaiter, internaldemoserver1
+            requestwaiter, internaldemoserver1, internalonmenucardbutton
         }
 
         public enum PossibleBuilder { listprinter, listroomlayout, listavailablethemes }
@@ -245,6 +245,23 @@ namespace OsIndependentGuiLib
                     }
                     ActivateState(GuiStringCollectionClass.MenuCardNumberString, TConvertClass.IntToString(GuiVariables.GetMenuCardNumber()));
                     break;
+                case PossibleSlots.internalonmenucardbutton:
+                    // FunctionCode.Data of a menu card button (OsIndependBaseTheme)
+                    string Data = TConvertClass.NachKomma(Parameter, ".");
+                    switch (TConvertClass.VorKomma(Parameter, "."))
+                    {
+                        case nameof(MenuCardButtonClass.PossibleFunctionCode.OrderArticle):
+                            float Count = TConvertClass.StringToFloat(GuiVariables.GetAndResetLineEdit());
+                            Engine.GetPosSystem().OrderArticle((Count == 0) ? GuiVariables.GetCount() : Count, TConvertClass.StringToInt(Data));
+                            break;
+                        case nameof(MenuCardButtonClass.PossibleFunctionCode.ShowMenuCard):
+                            ExecuteSlot(PossibleSlots.onmenucard, Data);
+                            break;
+                        default:
+                            TLog.Info("ExecuteFunction: menu card button " + Parameter + " has no function here");
+                            break;
+                    }
+                    break;
                 case PossibleSlots.ontip:
                     if ((Parameter == "") && (Engine.ActiveCallbackName != Slot.ToString()))
                     {
@@ -392,7 +409,12 @@ namespace OsIndependentGuiLib
         {
             if (!Enum.IsDefined(typeof(PossibleBuilder), BuilderName))
             {
-                // no builder: the slot mapping names the slot itself
+                // no builder: the slot mapping names the slot itself; a list answering a request callback
+                // answers with the touched item
+                if (BuilderName.StartsWith("request") && Enum.IsDefined(typeof(PossibleSlots), BuilderName))
+                {
+                    return BuilderName + "@" + TConvertClass.IntToString(Item.Item.GetId());
+                }
                 return BuilderName;
             }
             if (BuilderName == PossibleBuilder.listavailablethemes.ToString())

@@ -298,6 +298,11 @@ namespace TNetSocket
 								bytesRead += 1;
 								totalReceived.Append(Encoding.UTF8.GetString(Buffer, 0, bufferRead));
 								result = totalReceived.ToString();
+							} else {
+								// nothing read: the server closed the connection
+								TLog.Error("Error Client Disconnected");
+								ResetSocket();
+								return "";
 							}
 						}
 						catch (System.Exception ex)

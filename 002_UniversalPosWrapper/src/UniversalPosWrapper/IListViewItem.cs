@@ -4,6 +4,7 @@ namespace UniversalPosWrapper
 {
     public interface IListViewItem
     {
+        int GetId();
         string GetDisplayString();
         IListViewItem CreateFromNode(XmlNode SourceNode);
         ColorDefintionClass.PossibleColor GetBackColor();

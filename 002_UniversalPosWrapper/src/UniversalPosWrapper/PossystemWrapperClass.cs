@@ -663,6 +663,18 @@ namespace UniversalPosWrapper
                         OsIndependentMainEngine.GlobEngine.EPay.CurrentEPayTerminal = null;
           
                         string dataString = XmlHelper.GetStringAttribute(ParameterNode, "data", "");
+                        ElpayActionClass elpayAction = new ElpayActionClass(dataString);
+                        if (TerminalConfiguration.GetEPayProtocol() == 0 && elpayAction.PayformId != 0 && (TerminalConfiguration.IsBlueCodeAction(elpayAction.PayformId) || TerminalConfiguration.IsSoftpayAction(elpayAction.PayformId)))
+                        {
+                          elpayAction.MerchantIdentifier = TerminalConfiguration.GetMerchantIdentifier(elpayAction.PayformId);
+                          elpayAction.MerchantSecret = TerminalConfiguration.GetMerchantSecret(elpayAction.PayformId);
+                          elpayAction.MerchantBranch = TerminalConfiguration.GetMerchantBranch(elpayAction.PayformId);
+                          elpayAction.ProviderMode = TerminalConfiguration.GetProviderMode(elpayAction.PayformId);
+                          elpayAction.PayformMappingDict = TerminalConfiguration.GetPayformMappingDict();
+                          elpayAction.PrinterId = TerminalConfiguration.GetPrinterId();
+                          if (CallbackDoElpay != null) CallbackDoElpay(elpayAction);
+                          break;
+                        }
                         EPayPosRequestClass request = new EPayPosRequestClass();
                         if (TerminalConfiguration.GetEPayProtocol() == 0)
                         {

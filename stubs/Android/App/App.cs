@@ -31,6 +31,7 @@ namespace Android.App
 
         public string[] Actions { get; }
         public string DataScheme { get; set; }
+        public string DataHost { get; set; }
         public string[] Categories { get; set; }
     }
 
@@ -163,9 +164,43 @@ namespace Android.App
             RecordActivity(intent, requestCode);
         }
 
+        public void SetResult(Result resultCode, Intent data)
+        {
+            pendingResultCode = resultCode;
+            pendingResultData = data;
+        }
+
+        // A finishing activity that was started for a result hands its result to the activity that started it.
         public virtual void Finish()
         {
             IsFinishing = true;
+            Activity caller = resultCaller;
+            resultCaller = null;
+            caller?.PerformActivityResult(resultRequestCode, pendingResultCode, pendingResultData);
+        }
+
+        Activity resultCaller;
+        int resultRequestCode;
+        Result pendingResultCode = Result.Canceled;
+        Intent pendingResultData;
+
+        // Android starts the activity an intent resolved to: a new instance gets the intent and runs OnCreate (and,
+        // unless it finished there, OnStart and OnResume); a request code >= 0 asks for its result.
+        internal static void Launch(Type type, Intent intent, Android.Content.Context starter, int requestCode)
+        {
+            Activity activity = (Activity)Activator.CreateInstance(type);
+            activity.Intent = intent;
+            if (requestCode >= 0)
+            {
+                activity.resultCaller = starter as Activity;
+                activity.resultRequestCode = requestCode;
+            }
+            activity.PerformCreate(null);
+            if (!activity.IsFinishing)
+            {
+                activity.PerformStart();
+                activity.PerformResume();
+            }
         }
     }
 

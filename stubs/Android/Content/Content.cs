@@ -1,7 +1,8 @@
 // Stand-in for the Android platform (host): Android.Content (Context, Intent, IntentFilter, BroadcastReceiver),
 // Android.Content.PM and Android.Content.Res, and the support library's LocalBroadcastManager.
 // One process-wide set of system services, resources and assets; started activities are recorded for the host
-// (StartedActivities, ActivityStarted); started services are created and run here, as Android would.
+// (StartedActivities, ActivityStarted) and an implicit one starts the installed activity whose intent filter takes it;
+// started services are created and run here, as Android would.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -61,6 +62,46 @@ namespace Android.Content
         {
             lock (StartedActivities) StartedActivities.Add(intent);
             ActivityStarted?.Invoke(this, intent, requestCode);
+            System.Type target = ResolveActivity(intent);
+            if (target != null) Android.App.Activity.Launch(target, intent, this, requestCode);
+        }
+
+        // The activities of the installed packages that declare intent filters; an implicit intent starts the first
+        // whose filter has its action and its data's scheme (and host, when the filter names one).
+        static readonly List<System.Type> installedActivities = new List<System.Type>();
+
+        public static void InstallPackage(System.Reflection.Assembly package)
+        {
+            lock (installedActivities)
+            {
+                foreach (System.Type type in package.GetTypes())
+                {
+                    if (typeof(Android.App.Activity).IsAssignableFrom(type) && !type.IsAbstract && !installedActivities.Contains(type)
+                        && type.GetCustomAttributes(typeof(Android.App.IntentFilterAttribute), false).Length > 0)
+                        installedActivities.Add(type);
+                }
+            }
+        }
+
+        static System.Type ResolveActivity(Intent intent)
+        {
+            if (intent.ComponentType != null) return null;
+            string data = intent.Data?.ToString() ?? "";
+            int colon = data.IndexOf(':');
+            string scheme = colon > 0 ? data.Substring(0, colon) : null;
+            string host = colon > 0 && data.Substring(colon).StartsWith("://") ? data.Substring(colon + 3).Split('/', '?', '#')[0] : null;
+            lock (installedActivities)
+            {
+                foreach (System.Type type in installedActivities)
+                {
+                    foreach (Android.App.IntentFilterAttribute filter in type.GetCustomAttributes(typeof(Android.App.IntentFilterAttribute), false))
+                    {
+                        if (Array.IndexOf(filter.Actions, intent.Action) >= 0 && filter.DataScheme == scheme && (filter.DataHost == null || filter.DataHost == host))
+                            return type;
+                    }
+                }
+            }
+            return null;
         }
 
         public virtual void StartService(Intent service)

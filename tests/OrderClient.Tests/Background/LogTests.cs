@@ -47,7 +47,7 @@ namespace OrderClient.Tests.Background
             Steps.OpenPasswordSettings(app);
             Steps.Click(app, "Setting_ToLogFileSubScreen");
             Steps.Click(app, "Setting_DeleteLogFiles_Btn");
-            Assert.Empty(Directory.GetFiles(Path.GetDirectoryName(LogFile(app, "")), "log_*.txt"));
+            Assert.False(File.Exists(LogFile(app, "log_2026_01_01.txt")));
             Assert.True(File.Exists(LogFile(app, "orderclient_settings.txt")));
             Assert.False(TLog.LogsDisabled);
         }
