@@ -42,6 +42,12 @@ namespace OrderClient.Tests
 
         public string Screen => string.Join("\n", Host.Screen());
 
+        // Touches each shown button (or list row) in turn; one not shown fails the test.
+        public void Click(params string[] names)
+        {
+            foreach (string name in names) Assert.True(Host.Click(name), name + " is not shown:\n" + Screen);
+        }
+
         // Clicks that run in tasks (start of the till, theme pick) end later: waits (bounded) until the condition holds.
         public void Until(Func<bool> condition, int seconds = 10)
         {

@@ -12,17 +12,12 @@ namespace OrderClient.Tests.App
 
         static string State(AppHost app, string category) => app.Engine.GuiVariables.GetCurrentStateValue(category);
 
-        static void Click(AppHost app, params string[] names)
-        {
-            foreach (string name in names) Assert.True(app.Host.Click(name), name + " is not shown:\n" + app.Screen);
-        }
-
         // Typed keys are dropped while a screen is just open, as touches are.
         static void Enter(AppHost app, string text, string button)
         {
             app.Until(app.Engine.ScreenLongEnoughOpenToTouch);
             app.Host.Type(text);
-            Click(app, button);
+            app.Click(button);
         }
 
         [Fact]
@@ -39,13 +34,13 @@ namespace OrderClient.Tests.App
             using var app = new AppHost(start: false);
             File.WriteAllText(SettingsFile, "localhost§1§1235");
             app.Host.Start();
-            Click(app, "Main_Settings_Btn");
+            app.Click("Main_Settings_Btn");
             Enter(app, "0", "Setting_Password_Lbl");
             Assert.Equal("WithPassword", State(app, "SettingSubScreen"));
             Enter(app, "127.0.0.1", "Setting_ServerIp_Lbl");
             Enter(app, app.Port.ToString(), "Setting_ServerPort_Lbl");
             Enter(app, "4711", "Setting_Device_Lbl");
-            Click(app, "Setting_BridgeMode_Lbl", "Setting_UseNfc_Lbl", "Setting_CheckNetworkConnectivity_Lbl");
+            app.Click("Setting_BridgeMode_Lbl", "Setting_UseNfc_Lbl", "Setting_CheckNetworkConnectivity_Lbl");
             Enter(app, "4321", "Setting_SetPassword_Lbl");
             // No button of the app opens the position and size page; its slot does.
             app.Engine.SlotEngine.ExecuteFunction("onactivatestate@SettingSubScreen.Size");
@@ -53,7 +48,7 @@ namespace OrderClient.Tests.App
             Enter(app, "20", "Setting_PosY_Btn");
             Enter(app, "800", "Setting_PosWidth_Btn");
             Enter(app, "600", "Setting_PosHeight_Btn");
-            Click(app, "Setting_Zurueck_Btn", "Setting_Zurueck_Btn", "Hauptmenu_Btn_us");
+            app.Click("Setting_Zurueck_Btn", "Setting_Zurueck_Btn", "Hauptmenu_Btn_us");
             Assert.Equal("127.0.0.1§" + app.Port + "§4711§§10§20§800§600§4321§ger§True§False§False", File.ReadAllText(SettingsFile));
 
             app.Host.Stop();
@@ -69,7 +64,7 @@ namespace OrderClient.Tests.App
         public void OnlyTheMasterPasswordOpensTheSettings(string typed, string subScreen)
         {
             using var app = new AppHost("§1235§§0§0§0§0§4321");
-            Click(app, "Main_Settings_Btn");
+            app.Click("Main_Settings_Btn");
             Enter(app, typed, "Setting_Password_Lbl");
             Assert.Equal(subScreen, State(app, "SettingSubScreen"));
         }
@@ -79,9 +74,9 @@ namespace OrderClient.Tests.App
         public void AnEmptyDeviceIdIsSavedAsZero()
         {
             using var app = new AppHost();
-            Click(app, "Main_Settings_Btn");
+            app.Click("Main_Settings_Btn");
             Enter(app, "0", "Setting_Password_Lbl");
-            Click(app, "Setting_Device_Lbl");
+            app.Click("Setting_Device_Lbl");
             Assert.StartsWith("127.0.0.1§" + app.Port + "§0§", File.ReadAllText(SettingsFile));
         }
 
@@ -92,7 +87,7 @@ namespace OrderClient.Tests.App
             app.Engine.SlotEngine.ExecuteFunction("onshowerror@5.Paper out");
             Assert.Equal("InternalErrorScreen", State(app, "Screen"));
             Assert.Contains("PAPER OUT", app.Screen);
-            Click(app, "Error_Zurueck_Btn");
+            app.Click("Error_Zurueck_Btn");
             Assert.Equal("StartScreen", State(app, "Screen"));
             app.Engine.SlotEngine.ExecuteFunction("internalclearerror");
             Assert.Equal("", app.Engine.GuiVariables.GetValue("errortext"));
@@ -105,16 +100,16 @@ namespace OrderClient.Tests.App
             using var app = new AppHost(start: false);
             File.WriteAllText(Path.Combine(app.Server.DataFolder, "etc", "newtheme.xml"), "<themes><themeselection><themeentry id=\"1\" themename=\"default\" display=\"Default\" /></themeselection></themes>");
             app.Host.Start();
-            Click(app, "Main_Settings_Btn");
+            app.Click("Main_Settings_Btn");
             Enter(app, "0", "Setting_Password_Lbl");
-            Click(app, "Setting_Bluetooth_Btn");
+            app.Click("Setting_Bluetooth_Btn");
             Assert.Equal("PrinterScreen", State(app, "Screen"));
-            Click(app, "Printer_Zurueck_Btn");
+            app.Click("Printer_Zurueck_Btn");
             Assert.Equal("SettingsScreen", State(app, "Screen"));
-            Click(app, "Setting_Zurueck_Btn", "Main_KasseStarten_Btn");
+            app.Click("Setting_Zurueck_Btn", "Main_KasseStarten_Btn");
             app.Until(() => State(app, "Screen") == "SelectThemeScreen");
             Assert.Contains("row: Default", app.Screen);
-            Click(app, "SelectTheme_Zurueck_Btn");
+            app.Click("SelectTheme_Zurueck_Btn");
             Assert.Equal("StartScreen", State(app, "Screen"));
         }
 
@@ -123,7 +118,7 @@ namespace OrderClient.Tests.App
         public void ExitEndsTheApp()
         {
             using var app = new AppHost();
-            Click(app, "Main_Settings_Btn");
+            app.Click("Main_Settings_Btn");
             Enter(app, "0", "Setting_Password_Lbl");
             Assert.IsType<PlatformNotSupportedException>(Record.Exception(() => app.Host.Click("Setting_ProgrammEnde_Btn")));
             Assert.True(app.Engine.SlotEngine.AppExitIsRunning);

@@ -13,12 +13,12 @@ namespace OrderClient.Tests.Background
             Steps.Edit(app, "configuration.xml", Steps.Terminal, "<terminal><data key=\"waiter\" value=\"2\" /></terminal>");
             app.Host.Start();
             Steps.OpenPasswordSettings(app);
-            Steps.Click(app, "Setting_BridgeMode_Lbl");
-            Steps.Click(app, "Setting_Zurueck_Btn");
+            app.Click("Setting_BridgeMode_Lbl");
+            app.Click("Setting_Zurueck_Btn");
             Steps.StartOrderMode(app);
             foreach (string key in new[] { "AskNumber_1_Btn", "AskNumber_2_Btn", "AskNumber_3_Btn", "AskNumber_4_Btn", "AskNumber_Ok_Btn" })
             {
-                Steps.Click(app, key);
+                app.Click(key);
             }
             app.Until(() => app.Engine.GetPosSystem().ActualWaiter.Id == 2);
             Assert.Equal(new[] { "/callback" }, app.Server.HttpPaths.Where(path => path != "/command"));

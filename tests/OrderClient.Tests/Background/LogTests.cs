@@ -19,8 +19,8 @@ namespace OrderClient.Tests.Background
         {
             using var app = new AppHost();
             File.WriteAllText(LogFile(app, "log_2026_01_01.txt"), "first day äöü\n");
-            Steps.Click(app, "Main_Settings_Btn");
-            Steps.Click(app, "Setting_SaveLogFiles_Btn");
+            app.Click("Main_Settings_Btn");
+            app.Click("Setting_SaveLogFiles_Btn");
             Assert.Equal(File.ReadAllBytes(LogFile(app, "log_2026_01_01.txt")), File.ReadAllBytes(Path.Combine(app.Server.DataFolder, "var", "log", "log_1235_2026_01_01.txt")));
         }
 
@@ -45,8 +45,8 @@ namespace OrderClient.Tests.Background
             using var app = new AppHost();
             File.WriteAllText(LogFile(app, "log_2026_01_01.txt"), "first day\n");
             Steps.OpenPasswordSettings(app);
-            Steps.Click(app, "Setting_ToLogFileSubScreen");
-            Steps.Click(app, "Setting_DeleteLogFiles_Btn");
+            app.Click("Setting_ToLogFileSubScreen");
+            app.Click("Setting_DeleteLogFiles_Btn");
             Assert.False(File.Exists(LogFile(app, "log_2026_01_01.txt")));
             Assert.True(File.Exists(LogFile(app, "orderclient_settings.txt")));
             Assert.False(TLog.LogsDisabled);

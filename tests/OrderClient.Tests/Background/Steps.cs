@@ -16,11 +16,6 @@ namespace OrderClient.Tests.Background
 {
     static class Steps
     {
-        public static void Click(AppHost app, string name)
-        {
-            Assert.True(app.Host.Click(name), name + " is not shown:\n" + app.Screen);
-        }
-
         // On Android 8 and later Main_KasseStarten_Btn starts the order mode in the background; its click is over
         // when the button's semaphore is free again. Until then the views change on that thread.
         public static void StartOrderMode(AppHost app)
@@ -29,7 +24,7 @@ namespace OrderClient.Tests.Background
                 .Select(view => (OsIndependentButton)typeof(Android_ButtonBase).GetField("ParentButton", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view))
                 .First(parent => parent.Name == "Main_KasseStarten_Btn");
             var running = (SemaphoreSlim)typeof(OsIndependentButton).GetField("semaphore", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(button);
-            Click(app, "Main_KasseStarten_Btn");
+            app.Click("Main_KasseStarten_Btn");
             Assert.True(running.Wait(20000));
             running.Release();
         }
@@ -49,10 +44,10 @@ namespace OrderClient.Tests.Background
 
         public static void OpenPasswordSettings(AppHost app)
         {
-            Click(app, "Main_Settings_Btn");
+            app.Click("Main_Settings_Btn");
             app.Until(app.Engine.ScreenLongEnoughOpenToTouch);
             app.Host.Type(app.Engine.AppSettings.MasterPasswort.ToString());
-            Click(app, "Setting_Password_Lbl");
+            app.Click("Setting_Password_Lbl");
         }
 
         public static void Edit(AppHost app, string file, string pattern, string replacement)

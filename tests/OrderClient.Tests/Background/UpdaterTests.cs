@@ -21,7 +21,7 @@ namespace OrderClient.Tests.Background
                 using var app = new AppHost();
                 Steps.OpenPasswordSettings(app);
                 int started = Context.StartedActivities.Count;
-                Steps.Click(app, "Setting_UpdateApp_Btn");
+                app.Click("Setting_UpdateApp_Btn");
                 Assert.Equal(started + 1, Context.StartedActivities.Count);
                 Intent installer = Context.StartedActivities[started];
                 Assert.Equal(Intent.ActionView, installer.Action);

@@ -1,9 +1,7 @@
 using System;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Text;
-using System.Threading;
 using Android.Bluetooth;
 using GalvoniaSdk;
 using OsIndependentGuiLib;
@@ -16,13 +14,6 @@ namespace OrderClient.Tests.Devices
     // The device jobs as the launcher plays them: codes, cards and tags reach the app's readers, print jobs its printer.
     public class DeviceJobTests
     {
-        internal static void WaitFor(Func<bool> condition)
-        {
-            var watch = Stopwatch.StartNew();
-            while (!condition() && watch.ElapsedMilliseconds < 5000) Thread.Sleep(20);
-            Assert.True(condition());
-        }
-
         internal static string LineEdit(AppHost app)
         {
             return app.Engine.GuiVariables.GetValue(GuiStringCollectionClass.LineEditString);
@@ -47,7 +38,7 @@ namespace OrderClient.Tests.Devices
             app.Host.Click("Main_Settings_Btn");
             Assert.True(app.Host.Click("Main_QR_Settings_Btn"));
             Assert.True(app.Host.Scan(code));
-            WaitFor(() => app.Engine.GlobScanner.CurrentContext == OsIndependentScanner.PossibleScanningContext.Undefined);
+            app.Until(() => app.Engine.GlobScanner.CurrentContext == OsIndependentScanner.PossibleScanningContext.Undefined, 5);
             Assert.StartsWith(savedSettings ?? before, File.ReadAllText(file));
         }
 
@@ -60,7 +51,7 @@ namespace OrderClient.Tests.Devices
             app.Engine.GlobScanner.CurrentContext = OsIndependentScanner.PossibleScanningContext.EanPlu;
             app.Engine.GlobScanner.DoScan("");
             Assert.True(app.Host.Scan("4000000000013"));
-            WaitFor(() => app.Screen.Contains("Cola 0.3", StringComparison.Ordinal) && app.Host.Screen().SkipWhile(line => !line.Contains("list TableList")).Skip(1).First().Contains("Cola 0.3"));
+            app.Until(() => app.Screen.Contains("Cola 0.3", StringComparison.Ordinal) && app.Host.Screen().SkipWhile(line => !line.Contains("list TableList")).Skip(1).First().Contains("Cola 0.3"), 5);
         }
 
         // The scanner is opened in the card context as a slot would (none does yet).
@@ -73,7 +64,7 @@ namespace OrderClient.Tests.Devices
             app.Engine.GlobScanner.CurrentContextParameter = "cardcode";
             app.Engine.GlobScanner.DoScan("");
             Assert.True(app.Host.Scan("4711"));
-            WaitFor(() => LineEdit(app) == "4711");
+            app.Until(() => LineEdit(app) == "4711", 5);
         }
 
         // The MSR definition and the reading are set as a theme's slot would (no slot of the app starts the reader yet).
@@ -120,7 +111,7 @@ namespace OrderClient.Tests.Devices
             long vibrated = vibrator.VibratedMilliseconds;
             try
             {
-                WaitFor(() => app.Engine.GuiVariables.GetBatteryPercentage() == "42");
+                app.Until(() => app.Engine.GuiVariables.GetBatteryPercentage() == "42", 5);
                 Assert.Equal("wird geladen", app.Engine.GuiVariables.GetBatteryState());
                 Xamarin.Essentials.Connectivity.NetworkAccess = Xamarin.Essentials.NetworkAccess.None;
                 Assert.Equal("None", app.Engine.GuiVariables.GetConnectionState());
@@ -137,7 +128,7 @@ namespace OrderClient.Tests.Devices
             app.Host.Click("Main_Settings_Btn");
             Assert.Equal(vibrated + 75, vibrator.VibratedMilliseconds);
             app.Engine.AlertDevice();
-            WaitFor(() => vibrator.VibratedMilliseconds == vibrated + 75 + 500);
+            app.Until(() => vibrator.VibratedMilliseconds == vibrated + 75 + 500, 5);
         }
 
         [Fact]
@@ -156,7 +147,7 @@ namespace OrderClient.Tests.Devices
             OpenTable(app);
             app.Engine.GetPosSystem().OrderArticle(2, 1);
             app.Engine.GetPosSystem().PayTable(5, 1, "", "", new PaySettingsClass());
-            WaitFor(() => printer.Received.Length > printed);
+            app.Until(() => printer.Received.Length > printed, 5);
             string receipt = Encoding.GetEncoding(437).GetString(printer.Received.ToArray(), (int)printed, (int)(printer.Received.Length - printed));
             Assert.Contains("2 x Cola 0.3", receipt);
             Assert.Contains("Total", receipt);

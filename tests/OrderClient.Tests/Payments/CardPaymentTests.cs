@@ -1,7 +1,5 @@
 using System;
-using System.Diagnostics;
 using System.IO;
-using System.Threading;
 using System.Xml.Linq;
 using OsIndependentGuiLib;
 using PaymentApps;
@@ -14,13 +12,6 @@ namespace OrderClient.Tests.Payments
     // app runs it through the path its configuration picks, and the answer settles the table or leaves it open.
     public class CardPaymentTests
     {
-        static void WaitFor(Func<bool> condition, int seconds = 10)
-        {
-            var watch = Stopwatch.StartNew();
-            while (!condition() && watch.Elapsed.TotalSeconds < seconds) Thread.Sleep(20);
-            Assert.True(condition());
-        }
-
         // Starts the app with the given <data key value/> entries added to the POS data's configuration.
         static AppHost Start(string terminal, string deviceSettings = "")
         {
@@ -60,7 +51,7 @@ namespace OrderClient.Tests.Payments
                 PaymentAppActivity.ApproveForTests = approve;
                 PaymentAppActivity.CardBrand = "visa";
                 PayTable(app, 3);
-                WaitFor(() => app.Server.CardAnswers.Count == 1);
+                app.Until(() => app.Server.CardAnswers.Count == 1);
                 Assert.Equal(!approve, app.Server.TableIsOpen(5, 1));
             }
             finally
@@ -135,7 +126,7 @@ namespace OrderClient.Tests.Payments
             {
                 PaymentAppActivity.ApproveForTests = approve;
                 app.Engine.GetPosSystem().RestorePaidTable(1);
-                WaitFor(() => app.Server.CardAnswers.Count == 2);
+                app.Until(() => app.Server.CardAnswers.Count == 2);
                 Assert.Equal(approve, app.Server.TableIsOpen(5, 1));
                 Assert.Contains("/cancellation?", Android.Content.Context.StartedActivities[started].Data.ToString());
                 Assert.EndsWith("&identifier=" + trace, Android.Content.Context.StartedActivities[started].Data.ToString());
@@ -156,7 +147,7 @@ namespace OrderClient.Tests.Payments
             Assert.Throws<FormatException>(() => PayTable(app, 4));
             Assert.Empty(app.Server.CardAnswers);
             app.Engine.EvalueSoftpayResult(new SoftpayAnswerResult { errorcode = -1, errortext = "declined", receiptString = "" });
-            WaitFor(() => app.Server.CardAnswers.Count == 1);
+            app.Until(() => app.Server.CardAnswers.Count == 1);
             Assert.StartsWith("-1;", app.Server.CardAnswers[0]);
             Assert.True(app.Server.TableIsOpen(5, 1));
         }
@@ -171,7 +162,7 @@ namespace OrderClient.Tests.Payments
             PayTable(app, 5);
             Assert.Equal("bluecode", app.Engine.ActiveCallbackName);
             app.Engine.SlotEngine.ExecuteFunction("bluecode@" + BlueCodeBaseClass.MagicBarcodeDeclined);
-            WaitFor(() => app.Server.CardAnswers.Count == 1);
+            app.Until(() => app.Server.CardAnswers.Count == 1);
             Assert.StartsWith("-6;", app.Server.CardAnswers[0]);
             Assert.True(app.Server.TableIsOpen(5, 1));
         }
@@ -188,7 +179,7 @@ namespace OrderClient.Tests.Payments
             using var app = Start(Terminal(2), "<data key=\"epayprotocol\" value=\"" + protocol + "\" />");
             int started = Android.Content.Context.StartedActivities.Count;
             PayTable(app, 3, tip, quantity);
-            WaitFor(() => app.Server.CardAnswers.Count == 1);
+            app.Until(() => app.Server.CardAnswers.Count == 1);
             string link = Android.Content.Context.StartedActivities[started].Data.ToString();
             Assert.Contains(action, link);
             Assert.Contains(amount, link);
@@ -204,7 +195,7 @@ namespace OrderClient.Tests.Payments
             int started = Android.Content.Context.StartedActivities.Count;
             var request = new EPay.Models.EPayPosRequestClass { Action = EPay.Models.EPayPosRequestClass.PossibleAction.PAY, Amount = 7, Guid = app.Engine.currentRunningEpayRequest.Guid };
             app.Engine.OsIndependentMainEngine_CallbackDoEPay(request);
-            WaitFor(() => app.Server.CardAnswers.Count == 2);
+            app.Until(() => app.Server.CardAnswers.Count == 2);
             Assert.Equal(app.Server.CardAnswers[0], app.Server.CardAnswers[1]);
             Assert.Equal(started, Android.Content.Context.StartedActivities.Count);
         }

@@ -11,21 +11,16 @@ namespace OrderClient.Tests.Till
     {
         public static string Screen(AppHost app) => app.Engine.GuiVariables.GetCurrentStateValue("Screen");
 
-        public static void Click(AppHost app, params string[] names)
-        {
-            foreach (string name in names) Assert.True(app.Host.Click(name), name + " is not shown:\n" + app.Screen);
-        }
-
         // Keys of a pad ("AskNumber", "SelectTable" ...), then its OK.
         public static void Enter(AppHost app, string pad, string keys)
         {
-            Click(app, keys.Select(key => pad + "_" + (key == '.' ? "Point" : key.ToString().ToUpperInvariant()) + "_Btn").Append(pad + "_Ok_Btn").ToArray());
+            app.Click(keys.Select(key => pad + "_" + (key == '.' ? "Point" : key.ToString().ToUpperInvariant()) + "_Btn").Append(pad + "_Ok_Btn").ToArray());
         }
 
         public static void Start(AppHost app, string password = "1234", string screen = "OpenTable")
         {
             app.Until(app.Engine.ScreenLongEnoughOpenToTouch);
-            Click(app, "Main_KasseStarten_Btn");
+            app.Click("Main_KasseStarten_Btn");
             app.Until(() => Screen(app) == "AskNumber");
             Enter(app, "AskNumber", password);
             app.Until(() => Screen(app) == screen);

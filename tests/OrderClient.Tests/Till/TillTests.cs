@@ -31,7 +31,7 @@ namespace OrderClient.Tests.Till
         {
             using var app = new AppHost();
             Start(app);
-            Click(app, "OpenTable_Logoff_Btn");
+            app.Click("OpenTable_Logoff_Btn");
             app.Until(() => Screen(app) == "SelectWaiter");
             Assert.Equal(0, app.Engine.GetPosSystem().ActualWaiter.Id);
         }
@@ -43,9 +43,9 @@ namespace OrderClient.Tests.Till
         {
             using var app = new AppHost();
             Start(app);
-            Click(app, "OpenTable_Rooms_Btn", "Restaurant", "5");
+            app.Click("OpenTable_Rooms_Btn", "Restaurant", "5");
             app.Until(() => Screen(app) == "Order");
-            Click(app, "Cola 0.3");
+            app.Click("Cola 0.3");
             app.Host.Stop();
             app.Host.Start();
             Start(app);
@@ -81,7 +81,7 @@ namespace OrderClient.Tests.Till
             Scan(app, "4000000009999");
             app.Until(() => Screen(app) == "Error");
             Assert.Contains("unknown article 4000000009999", app.Screen);
-            Click(app, "Error_Zurueck_Btn");
+            app.Click("Error_Zurueck_Btn");
             Assert.Equal("Order", Screen(app));
         }
 
@@ -93,18 +93,18 @@ namespace OrderClient.Tests.Till
             using var app = new AppHost();
             Start(app);
             OpenTable(app, "7");
-            Click(app, "Tip");
+            app.Click("Tip");
             app.Until(() => Screen(app) == "AskNumber");
             Enter(app, "AskTip", "2.5");
-            Click(app, "Food", "Steak");
+            app.Click("Food", "Steak");
             app.Until(() => Screen(app) == "AskListItem");
-            Click(app, "medium");
-            Click(app, "Birthday cake");
+            app.Click("medium");
+            app.Click("Birthday cake");
             app.Until(() => Screen(app) == "AskYesNo");
             Assert.Contains("The cake takes 30 minutes. Order it?", app.Screen);
             // No slot answers a yes/no question: the client's call does, and the screen's No only closes it.
             app.Engine.GetPosSystem().CallBackYesNoAnswer(true, "confirmarticleorder");
-            Click(app, "AskYesNo_No_Btn", "Catering");
+            app.Click("AskYesNo_No_Btn", "Catering");
             app.Until(() => Screen(app) == "DrawArea");
             app.Engine.GetPosSystem().CallBackRequestSignatureAnswer(true, app.Engine.DrawAreaCache.GetDrawArea("SignatureArea").GetDrawAreaContent(), "requestbillsignature");
             Assert.Equal(new[] { "gettipamount code=0 amount=2.5", "requestselection code=0 id=2", "confirmarticleorder code=0" },
@@ -119,9 +119,9 @@ namespace OrderClient.Tests.Till
             using var app = new AppHost();
             Start(app);
             OpenTable(app, "7");
-            Click(app, "Food", "Steak");
+            app.Click("Food", "Steak");
             app.Until(() => Screen(app) == "AskListItem");
-            Click(app, "AskListItem_Cancel_Btn");
+            app.Click("AskListItem_Cancel_Btn");
             Assert.Equal("Order", Screen(app));
             Assert.Equal("requestselection code=3010 id=0", app.Server.CallbackAnswers.Last());
             Assert.Empty(app.Engine.GetPosSystem().TischInhalt.GetEntryList());
@@ -136,7 +136,7 @@ namespace OrderClient.Tests.Till
             File.WriteAllText(configuration, File.ReadAllText(configuration).Replace("key=\"waiter\" value=\"2\"", "key=\"waiter\" value=\"4\""));
             app.Host.Start();
             app.Until(app.Engine.ScreenLongEnoughOpenToTouch);
-            Click(app, "Main_KasseStarten_Btn");
+            app.Click("Main_KasseStarten_Btn");
             app.Until(() => Screen(app) == "AskText");
             Enter(app, "AskText", "dora");
             app.Until(() => Screen(app) == "OpenTable");
@@ -152,10 +152,10 @@ namespace OrderClient.Tests.Till
             Start(app);
             OpenTable(app, "7");
             app.Server.Stop();
-            Click(app, "Cola 0.3");
+            app.Click("Cola 0.3");
             Assert.Equal("Error", Screen(app));
             app.Server.Start(app.Port);
-            Click(app, "Error_Zurueck_Btn", "Cola 0.3");
+            app.Click("Error_Zurueck_Btn", "Cola 0.3");
             Assert.Equal("3.50", Amount(app));
         }
 
@@ -167,10 +167,10 @@ namespace OrderClient.Tests.Till
             using var app = new AppHost();
             app.Server.Stop();
             app.Until(app.Engine.ScreenLongEnoughOpenToTouch);
-            Click(app, "Main_KasseStarten_Btn");
+            app.Click("Main_KasseStarten_Btn");
             app.Until(() => Screen(app) == "InternalErrorScreen");
             Assert.Contains("[-4]", app.Screen);
-            Click(app, "Error_Zurueck_Btn");
+            app.Click("Error_Zurueck_Btn");
             app.Server.Start(app.Port);
             Start(app);
         }
