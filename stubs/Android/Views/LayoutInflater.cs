@@ -1,7 +1,6 @@
 // Stand-in for the Android platform (host): layout inflation. LayoutRegistry holds the app's layout resources: the
-// ids of its generated class Resource (nested Layout and Id) and the layout XML, read from the app assembly (an
-// embedded resource named ...layout.<name>.xml or ...layout/<name>.xml, else one ending in <name>.xml, else the
-// file res/layout/<name>.xml beside the program) or registered by the host. The inflater builds the views the XML
+// ids of its generated class Resource (nested Layout and Id) and the layout XML, read from the app assembly (the
+// embedded resource res/layout/<name>.xml) or registered by the host. The inflater builds the views the XML
 // names (Android.Widget/Android.Views classes; an unknown container becomes a FrameLayout, an unknown leaf a View)
 // with their android:id.
 using System;
@@ -58,20 +57,13 @@ namespace Android.Views
 
         static string ReadLayout(Assembly app, string[] resourceNames, string name)
         {
-            string found = null;
             foreach (string resourceName in resourceNames)
             {
-                string lower = resourceName.ToLowerInvariant().Replace('\\', '/');
-                if (lower.EndsWith("layout." + name + ".xml") || lower.EndsWith("layout/" + name + ".xml")) found = resourceName;
-                else if (found == null && (lower == name + ".xml" || lower.EndsWith("." + name + ".xml") || lower.EndsWith("/" + name + ".xml"))) found = resourceName;
-            }
-            if (found != null)
-            {
-                using (StreamReader reader = new StreamReader(app.GetManifestResourceStream(found)))
+                if (resourceName.ToLowerInvariant() != "res/layout/" + name + ".xml") continue;
+                using (StreamReader reader = new StreamReader(app.GetManifestResourceStream(resourceName)))
                     return reader.ReadToEnd();
             }
-            string file = Path.Combine(AppContext.BaseDirectory, "res", "layout", name + ".xml");
-            return File.Exists(file) ? File.ReadAllText(file) : null;
+            return null;
         }
 
         internal static string GetLayout(int layoutId)
