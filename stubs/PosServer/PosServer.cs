@@ -5,7 +5,8 @@
 // HTTP POST /command and /callback (BridgeMode on; the same telegrams as the body; any other path is answered
 // alike, and HttpPaths keeps the paths posted to).
 // Waiters, articles, families, settlements, room layout, menu cards, report lists and the configuration come from the data
-// folder: lists/<command>.xml is the payload answering that list command, configuration.xml the <configuration>,
+// folder: lists/<command>.xml is the payload answering that list command, configuration.xml the <configuration> (its
+// devicesettings/waitercallserver entry set to WaiterCallAddress),
 // other files are served by getfile, stored by writefile and listed (name, size) by getfilelist. Open tables, their
 // entries and the paid tables are kept in memory: orderarticle makes an entry from the article (by plu or ean),
 // quantity and price; cancelentry lowers or removes it; paytable archives the table and answers tablepaid/
@@ -88,6 +89,8 @@ namespace PosStandIn
         public readonly List<string> CardAnswers = new List<string>();
         /// <summary>Every callback answer received (a command with a code), as "name code=C key=value ...", in order.</summary>
         public readonly List<string> CallbackAnswers = new List<string>();
+        /// <summary>The address of the waiter-call server beside this one (Program.ServeWaiterCalls); "" when none runs.</summary>
+        public string WaiterCallAddress = "";
         private readonly Dictionary<string, Table> OpenTables = new Dictionary<string, Table>();
         private readonly List<Table> PaidTables = new List<Table>();
         private int NextEntryId = 1;
@@ -353,7 +356,10 @@ namespace PosStandIn
                 case "suspenddevice":
                     return Ok(name);
                 case "getconfiguration":
-                    return Ok(name, XElement.Load(Path.Combine(DataFolder, "configuration.xml")));
+                    XElement configuration = XElement.Load(Path.Combine(DataFolder, "configuration.xml"));
+                    // the configuration's waiter-call server is the one beside this server, if it runs
+                    configuration.Descendants("data").FirstOrDefault(d => Text(d, "key") == "waitercallserver")?.SetAttributeValue("value", WaiterCallAddress);
+                    return Ok(name, configuration);
                 case "loginwaiter":
                     return LoginWaiter(session, parameters);
                 case "getwaiterpassword":

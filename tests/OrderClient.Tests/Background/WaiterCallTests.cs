@@ -1,4 +1,3 @@
-using System;
 using System.Threading;
 using Android.App;
 using Android.Content;
@@ -6,6 +5,7 @@ using Android.OS;
 using Android.Support.V4.Content;
 using PosStandIn;
 using Xunit;
+using static OrderClient.Tests.Till.Till;
 
 namespace OrderClient.Tests.Background
 {
@@ -22,41 +22,34 @@ namespace OrderClient.Tests.Background
             }
         }
 
-        // The messages the app shows: newest first, and the lines of the newest.
-        const string MessageScreen =
-            "<groupbox name=\"WaiterCallScreen\" categorystate=\"messagedisplay\" currentstate=\"True\" xpos=\"0\" ypos=\"0\" width=\"1\" height=\"1\" gridwidth=\"1\" gridheight=\"2\" templatename=\"screen\">" +
-            "<listview name=\"WaiterCallMessageList\" xpos=\"0\" ypos=\"0\" width=\"1\" height=\"1\" templatename=\"list\" />" +
-            "<listview name=\"WaiterCallMessageDetailsList\" xpos=\"0\" ypos=\"1\" width=\"1\" height=\"1\" templatename=\"list\" /></groupbox>" +
-            "<groupbox name=\"NoWaiterCallScreen\" categorystate=\"messagedisplay\" currentstate=\"False\" xpos=\"0\" ypos=\"0\" width=\"1\" height=\"1\" gridwidth=\"1\" gridheight=\"1\" templatename=\"screen\" />";
-
+        // The POS stand-in started as its console program does, with its shipped data and theme.
         [Fact]
-        public void AWaiterCallReachesTheMessageListAndAlertsTheDevice()
+        public void AWaiterCallTypedAtTheStandInReachesTheMessageListsAndAlertsTheDevice()
         {
-            var calls = new WaiterCallServer();
-            int callPort = calls.Start(0);
             var polls = new PollSeen();
             LocalBroadcastManager.GetInstance(Application.Context).RegisterReceiver(polls, new IntentFilter("MatrixNeo.BackGroundService.Notification.Action"));
             var notifications = (NotificationManager)Application.Context.GetSystemService(Context.NotificationService);
+            using var app = new AppHost(start: false);
+            WaiterCallServer calls = Program.ServeWaiterCalls(app.Server, 0);
             try
             {
-                using var app = new AppHost(start: false);
-                Steps.Edit(app, "configuration.xml", Steps.Terminal, "<terminal />");
-                Steps.Edit(app, "configuration.xml", "<devicesettings>", "<devicesettings><data key=\"waitercallserver\" value=\"http://127.0.0.1:" + callPort + "\" />");
-                Steps.Edit(app, "etc/newtheme.xml", "</guidefinition>", MessageScreen + "</guidefinition>");
                 app.Host.Start();
                 var vibrator = (Vibrator)Application.Context.GetSystemService(Context.VibratorService);
                 long vibrated = vibrator.VibratedMilliseconds;
-                Steps.StartOrderMode(app);
+                app.Until(app.Engine.ScreenLongEnoughOpenToTouch);
+                app.Click("Main_KasseStarten_Btn");
+                app.Until(() => Screen(app) == "AskNumber");
                 Assert.Equal("Matrix Neo!", notifications.Posted[42043].ContentTitle);
 
-                // The service takes the waiter and the server address from its first poll on, 5 s after its start.
+                // The service hears the waiter's login and the server's address from its first poll on, 5 s after its start.
                 Assert.True(polls.Polled.Wait(10000));
-                calls.Add(1, "Table 12", "two beers\nthe bill", new DateTime(2026, 1, 1, 12, 0, 0));
-                calls.Add(1, "Table 3", "a coffee", new DateTime(2026, 1, 1, 12, 5, 0));
-                app.Engine.GetPosSystem().SetWaiter(1);
+                Enter(app, "AskNumber", "1234");
+                app.Until(() => Screen(app) == "OpenTable");
+                Assert.DoesNotContain("WaiterCallMessageList", app.Screen);
+                Program.Command(calls, "call 2 Table 12|two beers|the bill");
                 app.Until(() => app.Engine.GuiVariables.GetCurrentStateValue("messagedisplay") == "True", 15);
-                Assert.Contains("/notifications/getnotifications?employeeid=1&readerid=1", calls.Requests);
-                Assert.Matches("list WaiterCallMessageList\n *row: Table 3\n *row: Table 12\n *list WaiterCallMessageDetailsList\n *row: .*\n *row: a coffee$", app.Screen);
+                Assert.Contains("/notifications/getnotifications?employeeid=2&readerid=2", calls.Requests);
+                Assert.Matches("list WaiterCallMessageList\n *row: Table 12\n *list WaiterCallMessageDetailsList\n *row: .*\n *row: two beers\n *row: the bill$", app.Screen);
                 app.Until(() => vibrator.VibratedMilliseconds >= vibrated + 500);
 
                 notifications.Posted[42043].Actions[0].ActionIntent.Send();
