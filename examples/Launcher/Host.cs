@@ -4,6 +4,7 @@
 using System;
 using System.Collections.Generic;
 using System.Reflection;
+using Android.Bluetooth;
 using Android.Nfc;
 using Android.Views;
 using Android.Widget;
@@ -17,11 +18,15 @@ namespace Launcher
     {
         public MainActivity Activity { get; private set; }
 
+        public static readonly BluetoothDevice Printer = new BluetoothDevice("BT-Printer", "00:11:22:33:44:55");
+
         public void Start()
         {
             // The device: an Om7 terminal (its SDK's Java side is part of its firmware) with an NFC reader.
             Om7Terminal.Install("OM7", "OM7-0001", "OM7", 30, 4);
             if (NfcAdapter.Device == null) NfcAdapter.Device = new NfcAdapter();
+            // Paired with it: a Bluetooth printer.
+            if (!BluetoothAdapter.DefaultAdapter.BondedDevices.Contains(Printer)) BluetoothAdapter.DefaultAdapter.BondedDevices.Add(Printer);
             // Installed: the app (its deep link activity takes the payment apps' answers) and the payment apps, the
             // Adyen Payments App boarded with the key of the stand-in POS data's Adyen terminal.
             Android.Content.Context.InstallPackage(typeof(MainActivity).Assembly);

@@ -134,14 +134,12 @@ namespace OrderClient.Tests.Devices
         [Fact]
         public void PayPrintsOnThePrinterChosenOnThePrinterScreen()
         {
-            BluetoothDevice printer = BluetoothAdapter.DefaultAdapter.BondedDevices.FirstOrDefault(device => device.Name == "BT-Printer");
-            if (printer == null) BluetoothAdapter.DefaultAdapter.BondedDevices.Add(printer = new BluetoothDevice("BT-Printer", "00:11:22:33:44:55"));
+            BluetoothDevice printer = Launcher.Host.Printer;
             long printed = printer.Received.Length;
             using var app = new AppHost();
-            app.Engine.SlotEngine.ExecuteFunction("internalprinterbutton");
-            Assert.Contains("row: BT-PRINTER", app.Screen);
-            // A click on the row does not reach the engine's list handler yet: its slot runs as the click's would.
-            app.Engine.SlotEngine.ExecuteFunction("internalselectprinterdevice@BT-Printer");
+            Background.Steps.OpenPasswordSettings(app);
+            app.Click("Setting_Bluetooth_Btn", "BT-PRINTER", "Printer_Zurueck_Btn");
+            Assert.Contains("button Setting_Bluetooth_Btn2: BT-PRINTER", app.Screen);
             Assert.Equal("BT-Printer", app.Engine.GlobPrinter.DeviceName);
 
             OpenTable(app);
