@@ -12,7 +12,8 @@
 // quantity and price; cancelentry lowers or removes it; paytable archives the table and answers tablepaid/
 // tablearchived and a printerjob; reports sum the paid tables. A waiter with a password gets the getwaiterpassword
 // callback (code 3013); ordering an article with a <parameters callback=..> child sends that callback, and the order
-// is made once the client answers it with code 0 (CallbackAnswers keeps every callback answer). subsequentinvoiceprint
+// is made once the client answers it with code 0, at the answer's amount if it has one, with the chosen item's text as a
+// line of its display (CallbackAnswers keeps every callback answer). subsequentinvoiceprint
 // prints a paid bill again. A settlement with device="epay" is paid by card: paytable asks the client to take the payment
 // (callback requestexternaldevicedata, its data in the format of the configuration's epayprotocol: 0 key=value lines
 // with amounts in minor units, 2 JSON); device="elpay" first asks for the card data (callback requestelpay, payformid
@@ -46,6 +47,7 @@ namespace PosStandIn
             public string Id;
             public int Plu;
             public string Name;
+            public string Choice = "";
             public double Quantity;
             public long Price;
             public int WaiterId;
@@ -341,10 +343,10 @@ namespace PosStandIn
             }
             if (code != null && name == Text(session.PendingOrder?.Element("parameters"), "callback"))
             {
-                // the answer to the callback of an article being ordered: accepted, it is ordered
+                // the answer to the callback of an article being ordered: accepted, it is ordered with the answer's value
                 XElement order = session.PendingOrder;
                 session.PendingOrder = null;
-                return code == "0" ? OrderArticle(session, order) : Ok(name);
+                return code == "0" ? OrderArticle(session, order, parameters) : Ok(name);
             }
 
             switch (name)
@@ -516,7 +518,8 @@ namespace PosStandIn
             session.Table = null;
         }
 
-        private XElement OrderArticle(Session session, XElement parameters)
+        /// <summary>An accepted callback's answer: its typed amount is the price, its chosen item goes with the line.</summary>
+        private XElement OrderArticle(Session session, XElement parameters, XElement answer = null)
         {
             if (session.Table == null)
             {
@@ -540,8 +543,9 @@ namespace PosStandIn
                 Id = (NextEntryId++).ToString(CultureInfo.InvariantCulture),
                 Plu = Int(article, "plu"),
                 Name = Text(article, "name"),
+                Choice = Text(article.Descendants("item").FirstOrDefault(i => Text(i, "id") == Text(answer, "id")), "text"),
                 Quantity = Number(parameters, "quantity"),
-                Price = Int(article, "price"),
+                Price = Minor(answer, "amount", Int(article, "price")),
                 WaiterId = session.WaiterId,
                 WaiterName = WaiterName(session.WaiterId),
                 Timestamp = DateTime.Now.ToString(DateFormat, CultureInfo.InvariantCulture)
@@ -845,7 +849,7 @@ namespace PosStandIn
                 new XAttribute("plu", entry.Plu),
                 new XAttribute("quantity", Quantity(entry.Quantity)),
                 new XAttribute("price", entry.Price),
-                new XAttribute("display", Quantity(entry.Quantity) + " x " + entry.Name + "|" + Money(EntryAmount(entry))),
+                new XAttribute("display", Quantity(entry.Quantity) + " x " + entry.Name + (entry.Choice != "" ? "|" + entry.Choice : "") + "|" + Money(EntryAmount(entry))),
                 new XAttribute("waiterid", entry.WaiterId),
                 new XAttribute("waitername", entry.WaiterName),
                 new XAttribute("timestamp", entry.Timestamp));

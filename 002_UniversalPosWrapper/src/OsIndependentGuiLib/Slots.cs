@@ -24,6 +24,9 @@ namespace OsIndependentGuiLib
 
         private const string ScreenCategory = "Screen";
 
+        // the screens the engine opens for a callback of the server's
+        private static readonly string[] AnswerScreens = { "AskNumber", "AskText", "AskListItem", "AskYesNo", "DrawArea" };
+
         public bool AppExitIsRunning { get; private set; }
 
         // the screen a sub screen (ask, error, report ...) returns to when it is closed
@@ -104,8 +107,9 @@ namespace OsIndependentGuiLib
                     Engine.OsIndependentMainEngine_FunctionError(TConvertClass.StringToInt(TConvertClass.VorKomma(Parameter, ".")), TConvertClass.NachKomma(Parameter, "."));
                     break;
                 case PossibleSlots.onreject:
+                    string RejectedScreen = GuiVariables.GetCurrentStateValue(ScreenCategory);
                     CloseSubScreen();
-                    AnswerCallback(Engine.ActiveCallbackName, false, "");
+                    AnswerCallback(Engine.ActiveCallbackName, false, "", RejectedScreen);
                     break;
                 case PossibleSlots.internalclearerror:
                     GuiVariables.SetErrorTextValue("");
@@ -311,33 +315,46 @@ namespace OsIndependentGuiLib
             }
         }
 
-        private void AnswerCallback(string CallBackName, bool Accepted, string Value)
+        // A callback with a slot of its own is answered by its name; any other (confirmarticleorder, requestbillsignature,
+        // requestguestcount ...) is rejected by the answer of the screen the engine opened for it. The engine's own choice
+        // of an EPay device (EPay_SelectEPayDevice...) is no callback of the server's.
+        private void AnswerCallback(string CallBackName, bool Accepted, string Value, string Screen = "")
         {
-            if (!Enum.IsDefined(typeof(PossibleSlots), CallBackName))
+            bool OwnSlot = Enum.IsDefined(typeof(PossibleSlots), CallBackName);
+            if (!OwnSlot && (CallBackName == "" || CallBackName.StartsWith("EPay_") || Array.IndexOf(AnswerScreens, Screen) < 0))
             {
                 return;
             }
             Engine.SwitchBackToLastCallback();
             GuiVariables.SetLineEditIsSecret(false);
             GuiVariables.SetLineEditAcceptsLeadingZeros(false);
-            switch ((PossibleSlots)Enum.Parse(typeof(PossibleSlots), CallBackName))
+            switch (OwnSlot ? CallBackName : Screen)
             {
-                case PossibleSlots.getwaiterpassword:
-                case PossibleSlots.gettipamount:
-                case PossibleSlots.bluecode:
-                case PossibleSlots.requestuuid:
+                case nameof(PossibleSlots.getwaiterpassword):
+                case nameof(PossibleSlots.gettipamount):
+                case nameof(PossibleSlots.bluecode):
+                case nameof(PossibleSlots.requestuuid):
+                case "AskNumber":
+                case "AskText":
                     Engine.GetPosSystem().CallBackGetInputAnswer(Accepted, Value, CallBackName);
                     break;
-                case PossibleSlots.requestarticle:
-                case PossibleSlots.requestbillprinter:
-                case PossibleSlots.requestcurrency:
-                case PossibleSlots.requestdrawbackcurrency:
-                case PossibleSlots.requestselection:
-                case PossibleSlots.requesttare:
-                case PossibleSlots.requestwaiter:
+                case nameof(PossibleSlots.requestarticle):
+                case nameof(PossibleSlots.requestbillprinter):
+                case nameof(PossibleSlots.requestcurrency):
+                case nameof(PossibleSlots.requestdrawbackcurrency):
+                case nameof(PossibleSlots.requestselection):
+                case nameof(PossibleSlots.requesttare):
+                case nameof(PossibleSlots.requestwaiter):
+                case "AskListItem":
                     Engine.GetPosSystem().CallBackRequestConstraintAnswer(Accepted, TConvertClass.StringToInt(Value), CallBackName, 0);
                     break;
-                case PossibleSlots.ontip:
+                case "AskYesNo":
+                    Engine.GetPosSystem().CallBackYesNoAnswer(Accepted, CallBackName);
+                    break;
+                case "DrawArea":
+                    Engine.GetPosSystem().CallBackRequestSignatureAnswer(Accepted, null, CallBackName);
+                    break;
+                case nameof(PossibleSlots.ontip):
                     if (Accepted)
                     {
                         GuiVariables.SetTipAmount(Value);

@@ -86,7 +86,7 @@ namespace OrderClient.Tests.Till
         }
 
         // Articles of the stand-in's menu card whose order the server asks about: the asking screen opens, the answer
-        // (the screen's where a slot answers it, else the client's call) goes back and the article is ordered.
+        // (the screen's where a slot answers it, else the client's call) goes back and the article is ordered with it.
         [Fact]
         public void TheServersCallbacksOpenTheirScreensAndTheAnswerGoesBack()
         {
@@ -99,12 +99,15 @@ namespace OrderClient.Tests.Till
             app.Click("Food", "Steak");
             app.Until(() => Screen(app) == "AskListItem");
             app.Click("medium");
+            app.Until(() => Amount(app) == "27.40");
+            Assert.Matches("row: 1 x Tip\n2.50\n *row: 1 x Steak\nmedium\n24.90", app.Screen);
             app.Click("Birthday cake");
             app.Until(() => Screen(app) == "AskYesNo");
             Assert.Contains("The cake takes 30 minutes. Order it?", app.Screen);
-            // No slot answers a yes/no question: the client's call does, and the screen's No only closes it.
+            // No slot answers yes to a question: the client's call does, and the screen closes as such a slot would close it.
             app.Engine.GetPosSystem().CallBackYesNoAnswer(true, "confirmarticleorder");
-            app.Click("AskYesNo_No_Btn", "Catering");
+            app.Engine.SlotEngine.ExecuteFunction("onsubscreenclose");
+            app.Click("Catering");
             app.Until(() => Screen(app) == "DrawArea");
             app.Engine.GetPosSystem().CallBackRequestSignatureAnswer(true, app.Engine.DrawAreaCache.GetDrawArea("SignatureArea").GetDrawAreaContent(), "requestbillsignature");
             Assert.Equal(new[] { "gettipamount code=0 amount=2.5", "requestselection code=0 id=2", "confirmarticleorder code=0" },
@@ -113,17 +116,23 @@ namespace OrderClient.Tests.Till
             Assert.Equal(new[] { 32, 30, 31, 33 }, app.Engine.GetPosSystem().TischInhalt.GetEntryList().Select(entry => entry.Plu));
         }
 
+        // The cancel of each asking screen (list, yes/no question, signature) rejects the server's callback.
         [Fact]
-        public void ARejectedCallbackOrdersNothing()
+        public void ARejectedCallbackReachesTheServerAndOrdersNothing()
         {
             using var app = new AppHost();
             Start(app);
             OpenTable(app, "7");
             app.Click("Food", "Steak");
             app.Until(() => Screen(app) == "AskListItem");
-            app.Click("AskListItem_Cancel_Btn");
+            app.Click("AskListItem_Cancel_Btn", "Birthday cake");
+            app.Until(() => Screen(app) == "AskYesNo");
+            app.Click("AskYesNo_No_Btn", "Catering");
+            app.Until(() => Screen(app) == "DrawArea");
+            app.Click("DrawArea_Cancel_Btn");
             Assert.Equal("Order", Screen(app));
-            Assert.Equal("requestselection code=3010 id=0", app.Server.CallbackAnswers.Last());
+            Assert.Equal(new[] { "requestselection code=3010 id=0", "confirmarticleorder code=3010", "requestbillsignature code=3010 data=" },
+                app.Server.CallbackAnswers.Skip(1));
             Assert.Empty(app.Engine.GetPosSystem().TischInhalt.GetEntryList());
         }
 
