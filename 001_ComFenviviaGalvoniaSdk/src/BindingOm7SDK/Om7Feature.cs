@@ -259,6 +259,7 @@ namespace BindingOm7SDK
             catch (Exception)
             {
                 // Catch it here or let the caller handle it.
+                throw;
             }
         }
 
