@@ -36,11 +36,12 @@ namespace EPay.Models
             Int32 tries = 0;
             Int32 maxtries = 3;
             string Content = "";
+            EPaySpoolerStatusClass obj = null;
             do
             {
                 try
                 {
-                    Ok = TFile.ReadAllText(FileName, out Content, Utf8WithoutBomHeader);
+                    Ok = TFile.ReadAllText(FileName, out Content, Utf8WithoutBomHeader) && (obj = JsonConvert.DeserializeObject<EPaySpoolerStatusClass>(Content)) != null;
                 }
                 catch (System.Exception)
                 {
@@ -61,7 +62,6 @@ namespace EPay.Models
             }
             else
             {
-                EPaySpoolerStatusClass obj = JsonConvert.DeserializeObject<EPaySpoolerStatusClass>(Content);
                 this.Busy = obj.Busy;
                 this.Guid = obj.Guid;
                 this.NumericGuid = obj.NumericGuid;
