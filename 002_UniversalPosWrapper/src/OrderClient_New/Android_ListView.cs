@@ -62,12 +62,14 @@ namespace OrderClient_New
             {
                 ((Android_ListViewBase)Layout).Touch += async (sender, e) =>
                 {
+                    e.Handled = false;
+                    MotionEvent ev = MotionEvent.Obtain(e.Event);
                     try
                     {
                         await semaphore.WaitAsync();
                         if (Visible)
                         {
-                            await Android_ListView_Touch(sender, e);
+                            await Android_ListView_Touch(sender, new View.TouchEventArgs(false, ev));
 
                         }
                     }
@@ -78,6 +80,7 @@ namespace OrderClient_New
                     finally
                     {
                         semaphore.Release();
+                        ev.Recycle();
                     }
 
                 };

@@ -391,6 +391,17 @@ namespace Android.Views
             return new MotionEvent { DownTime = downTime, EventTime = eventTime, Action = action, x = x, y = y };
         }
 
+        // A copy that stays valid after the host is done with the original.
+        public static MotionEvent Obtain(MotionEvent other)
+        {
+            return Obtain(other.DownTime, other.EventTime, other.Action, other.x, other.y, 0);
+        }
+
+        // Hands a copy back; here the garbage collector takes it.
+        public void Recycle()
+        {
+        }
+
         public MotionEventActions Action { get; private set; }
         public long DownTime { get; private set; }
         public long EventTime { get; private set; }
