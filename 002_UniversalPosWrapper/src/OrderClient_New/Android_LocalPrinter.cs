@@ -235,6 +235,10 @@ namespace OrderClient_New
                 PrintRetries++;
             }
             while (!Printed && (PrintRetries < 3));
+            if (!Printed)
+            {
+                throw new IOException("Bluetooth PrintText could not send line");
+            }
         }
 
 
