@@ -368,7 +368,10 @@ namespace OrderClient_New
         {
             string ErrorString = "";
 
-            Android_Updater.Update("matrixneo.apk", out ErrorString);
+            if (!Android_Updater.Update("matrixneo.apk", out ErrorString))
+            {
+                TLog.Error("UpdateApp: " + ErrorString);
+            }
 
 
         }
