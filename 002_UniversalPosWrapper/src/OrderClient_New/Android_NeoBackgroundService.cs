@@ -5,7 +5,8 @@
  * local broadcast receiver on first use, queries the server, then reschedules itself through the
  * same Handler after MessagePollingDelay. The waiter id and server address are changed only by the
  * receiver's events, so SetCurrentWaiterId and SetCurrentServerAdress send messages instead of
- * writing fields. OnDestroy cancels the pending poll and the notification.
+ * writing fields. OnDestroy cancels the pending poll, ends the polling thread, unregisters the
+ * receiver and cancels the notification.
  */
 namespace OrderClient_New
 {
@@ -34,6 +35,8 @@ namespace OrderClient_New
         private bool isStarted;
         private Handler handler;
         private Action runnable;
+        private HandlerThread pollingThread;
+        private Android_BroadcastReceiver audioReceiver;
         public string WaiterCallServer { get; set; } = "";
         /// <summary>
         /// Delay in milliseconds between polls. Only the first poll uses a fixed 5000 ms; later
@@ -105,9 +108,11 @@ namespace OrderClient_New
         {
             base.OnCreate();
             TLog.Info("OnCreate: the service is initializing.");
-            // A Handler created without a looper argument binds to the looper of the thread
-            // running OnCreate, and every poll is posted to it.
-            handler = new Handler();
+            // The Handler is bound to the looper of a dedicated worker thread, and every poll is
+            // posted to it.
+            pollingThread = new HandlerThread("NeoBackgroundPolling");
+            pollingThread.Start();
+            handler = new Handler(pollingThread.Looper);
 
             // One Action instance is kept so that RemoveCallbacks in OnDestroy cancels exactly the
             // pending poll.
@@ -161,7 +166,7 @@ namespace OrderClient_New
             {
                 // This receiver listens on the local broadcast manager for the notification
                 // message action and is the only source of waiter id and server address changes.
-                var audioReceiver = new Android_BroadcastReceiver();
+                audioReceiver = new Android_BroadcastReceiver();
                 audioReceiver.WaiterIdChanged += Receiver_WaiterIdChanged;
                 audioReceiver.ServerAdressChanged += Receiver_ServerAdressChanged;
                 Android.Support.V4.Content.LocalBroadcastManager
@@ -322,7 +327,7 @@ namespace OrderClient_New
         {
             // Only the start action starts anything. isStarted stops a repeated start intent from
             // registering the notification again and scheduling a second polling loop.
-            if (intent.Action.Equals("MatrixNeo.BackGroundService.action.START_SERVICE"))
+            if (intent == null || intent.Action.Equals("MatrixNeo.BackGroundService.action.START_SERVICE"))
             {
                 if (isStarted)
                 {
@@ -384,6 +389,16 @@ namespace OrderClient_New
 
             // Stop the handler.
             handler.RemoveCallbacks(runnable);
+            pollingThread.QuitSafely();
+
+            if (audioReceiver != null)
+            {
+                Android.Support.V4.Content.LocalBroadcastManager
+                    .GetInstance(this)
+                    .UnregisterReceiver(audioReceiver);
+                audioReceiver = null;
+                BroadCastReceiverInitialized = false;
+            }
 
             // Remove the notification from the status bar.
             var notificationManager = (NotificationManager)GetSystemService(NotificationService);

@@ -1,7 +1,7 @@
 // Stand-in for the Android platform (host): Android.OS (Build, Handler, Vibrator, Bundle, IBinder, IParcelable),
 // Android.Util, Android.Provider.Settings, Android.Net.Uri and the framework resource ids (class Android.Resource).
 // Build.VERSION.SdkInt is settable by the host and stays a real Android API level. A Handler runs posted
-// actions on timers, one at a time.
+// actions on timers, one at a time per Looper; a HandlerThread's Looper takes no more posts once it quits.
 using System;
 using System.Collections.Generic;
 using System.Text;
@@ -70,10 +70,47 @@ namespace Android.OS
         }
     }
 
+    public class Looper : Java.Lang.Object
+    {
+        internal bool Quitting;
+    }
+
+    public class HandlerThread : Java.Lang.Object
+    {
+        public HandlerThread(string name)
+        {
+            Name = name;
+        }
+
+        public string Name { get; }
+
+        public Looper Looper { get; private set; }
+
+        public void Start()
+        {
+            Looper = new Looper();
+        }
+
+        public bool QuitSafely()
+        {
+            Looper.Quitting = true;
+            return true;
+        }
+    }
+
     public class Handler : Java.Lang.Object
     {
         readonly List<KeyValuePair<Action, Timer>> pending = new List<KeyValuePair<Action, Timer>>();
-        readonly object running = new object();
+        readonly Looper running;
+
+        public Handler() : this(new Looper())
+        {
+        }
+
+        public Handler(Looper looper)
+        {
+            running = looper;
+        }
 
         public bool Post(Action action)
         {
@@ -82,6 +119,7 @@ namespace Android.OS
 
         public bool PostDelayed(Action action, long delayMillis)
         {
+            if (running.Quitting) return false;
             Timer timer = null;
             timer = new Timer(state => Run(action, timer));
             lock (pending) pending.Add(new KeyValuePair<Action, Timer>(action, timer));
