@@ -214,8 +214,8 @@ namespace OrderClient_New
 		private int LocalPrinterWidth;
 		
         /// <summary>
-        /// Cancels the transaction identified by TraceNr. Both callbacks only log the outcome; this
-        /// path never calls EvalueSoftpayAnswer.
+        /// Cancels the transaction identified by TraceNr. The completion callback logs the outcome
+        /// and reports it through EvalueSoftpayAnswer.
         /// </summary>
         public void SoftpayDoVoid(string TraceNr, string StornoKennzeichen, int PrinterWidth)
         {
@@ -249,6 +249,9 @@ namespace OrderClient_New
                             TLog.ErrorException("Could not process refund: " + tx, failure.AsFailureException(request));
                         }
                     }
+
+                    var receipt = transaction?.Receipt;
+                    EvalueSoftpayAnswer(failure == null, receipt, ExtractReceipt(receipt), request, transaction, failure);
                 });
 
             StartRequest(todo);
