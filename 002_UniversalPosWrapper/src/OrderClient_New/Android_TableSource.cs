@@ -245,7 +245,7 @@ namespace OrderClient_New
             {
                 // Font and size are set only here, on inflation. The text, colours and Tag below
                 // are set on every call because a recycled view still shows its previous row.
-                if (cellView == null)
+                if (cellView == null || cellView.FindViewById<TextView>(Resource.Id.Matrix_Dark_List_Cell_Textview) == null)
                 { // otherwise create a new one
                     cellView = MainActivity.CurrentActivity.LayoutInflater.Inflate(Resource.Layout.Matrix_List_Cell_Dark_With_Image_Layout, null);
                     cellView.FindViewById<TextView>(Resource.Id.Matrix_Dark_List_Cell_Textview).SetTypeface(CellFont, TypefaceStyle.Normal);
@@ -269,7 +269,7 @@ namespace OrderClient_New
             }
             else
             {
-                if (cellView == null)
+                if (cellView == null || cellView.FindViewById<TextView>(Resource.Id.Split_Left_Textview) == null)
                 { // otherwise create a new one
                     cellView = MainActivity.CurrentActivity.LayoutInflater.Inflate(Resource.Layout.Split_Item, null);
                     cellView.FindViewById<TextView>(Resource.Id.Split_Left_Textview).Typeface = CellFont;
