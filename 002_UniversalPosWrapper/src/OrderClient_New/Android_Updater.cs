@@ -53,7 +53,6 @@ namespace OrderClient_New
             ResultString = "Ok Updates succeeded";
             string AppFile;
             AppFile = CalcLocalFileName(ProgramName);
-            AppFile = @"/storage/emulated/0/download/matrixNEO.matrixNEO.apk";
             if (TCoreLib.TFile.Exists(AppFile))
             {
                 try
@@ -63,7 +62,7 @@ namespace OrderClient_New
                     // installer.
                     intent.SetDataAndType(Android.Net.Uri.FromFile(new Java.IO.File(AppFile)), "application/vnd.android.package-archive");
                     intent.SetFlags(ActivityFlags.NewTask);
-                    intent.SetFlags(ActivityFlags.GrantReadUriPermission);
+                    intent.AddFlags(ActivityFlags.GrantReadUriPermission);
                     MainActivity.CurrentActivity.StartActivity(intent);
                     ret = true;
 
