@@ -55,6 +55,10 @@ namespace OrderClient_New
 					{
 						string s = ex.ToString();
 					}
+					finally
+					{
+						mfc?.Close();
+					}
 				}
 		}
 

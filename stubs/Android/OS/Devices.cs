@@ -137,6 +137,12 @@ namespace Android.Nfc.Tech
             IsConnected = true;
         }
 
+        public void Close()
+        {
+            IsConnected = false;
+            authenticatedSector = -1;
+        }
+
         public byte[] ReadBlock(int blockIndex)
         {
             lock (tag.Blocks) return (byte[])CheckedBlock(blockIndex).Clone();
