@@ -163,7 +163,7 @@ namespace OrderClient_New
 			string ServiceType = PaymentString;
 			WorldLineNumber = TRandom.Rand(10000000);
 			if (!isPayment)
-				Amount = -Amount;
+				ServiceType = RefundString;
 			WorldLinePurchaseRequest transaction = new WorldLinePurchaseRequest(AmountToInteger(Amount), AmountToInteger(tipAmount), Currency, $"{WorldLineNumber}");
 			return BuildIntent(ServiceType, transaction, $"{WorldLineNumber}");
 		}
@@ -284,7 +284,7 @@ namespace OrderClient_New
 
 				TLog.Info("WorldLine " + wpiServiceType + " WpiVersion " + wpiVersion + " WpiSesseionId " + wpiSesseionId);
 				TLog.Info("WorldLine Answer: " + responseJson);
-				if (wpiServiceType == PaymentString || wpiServiceType == VoidString)
+				if (wpiServiceType == PaymentString || wpiServiceType == VoidString || wpiServiceType == RefundString)
 				{
 					paymentOrVoidAnswer = JsonConvert.DeserializeObject<WorldLinePaymentOrVoidAnswerClass>(responseJson);
 					if (paymentOrVoidAnswer == null)
@@ -327,6 +327,7 @@ namespace OrderClient_New
 			catch (Exception ex)
 			{
 				TLog.ErrorException("StartIntent", ex);
+				Answer.FillEpayError(-1, "Exception in StartIntent: " + ex.Message);
 			}
 			return true;
 		}
