@@ -104,7 +104,13 @@ namespace OrderClient_New
                 Dictionary<string, string> dict = EvalueParameters(paramstring);
                 bool boarded = GetValue(dict, BoardedString, false);
                 string error = GetValue(dict, ErrorString, "");
-                InstallationId = GetValue(dict, InstallationIdString, "");
+                InstallationId = GetValue(dict, InstallationIdString, InstallationId);
+                BoardingProcessCompleted = boarded;
+                if (error != "")
+                {
+                    ReturnErrorCode = -1;
+                    ReturnErrorMessage = error;
+                }
             }
             catch (Exception ex)
             {
@@ -131,8 +137,8 @@ namespace OrderClient_New
             }
             catch (Exception ex)
             {
-                ret = ex.Message;
                 TLog.ErrorException("DeepLink/DecryptMessage:", ex);
+                throw;
             }
 
             return ret;
@@ -257,6 +263,8 @@ namespace OrderClient_New
                 else
                 {
                     TLog.Error("boardingTokenResponse vom Backend is null");
+                    ReturnErrorCode = -1;
+                    ReturnErrorMessage = "boardingTokenResponse from backend is null";
                     string jsonString = JsonConvert.SerializeObject(boardingTokenRequest);
                     TLog.Info("boardingTokenRequest send to backend was " + jsonString);
                 }
@@ -265,6 +273,8 @@ namespace OrderClient_New
             catch (Exception ex)
             {
                 TLog.ErrorException("SendBoardingRequestTokenToBackendNew:", ex);
+                ReturnErrorCode = -1;
+                ReturnErrorMessage = ex.Message;
                 string jsonString = JsonConvert.SerializeObject(boardingTokenRequest);
                 TLog.Info("boardingTokenRequest send to backend was " + jsonString);
             }
