@@ -129,27 +129,31 @@ public class MainActivity : Activity
 
     bool ApplicationAlreadyStarted = false;
     OsIndependentGuiLib.AppSettingsClass m_EarlyAppSettings;
+    private static bool m_UnhandledExceptionHandlersRegistered = false;
 
     protected override void OnCreate(Bundle bundle)
     {
         LogLifeCycleChange("OnCreate");
 
-        AndroidEnvironment.UnhandledExceptionRaiser += (sender, args) =>
+        if (!m_UnhandledExceptionHandlersRegistered)
         {
-            if (!OsIndependentGuiLib.OsIndependentMainEngine.GlobEngine.SlotEngine.AppExitIsRunning)
+            m_UnhandledExceptionHandlersRegistered = true;
+            AndroidEnvironment.UnhandledExceptionRaiser += (sender, args) =>
             {
-                TCoreLib.TLog.Error(string.Format("UnhandledException (Android): {0}", args.Exception));
-                args.Handled = true;
-            }
-        };
-
-        AppDomain.CurrentDomain.UnhandledException += (sender, args) =>
-        {
-            if (!OsIndependentGuiLib.OsIndependentMainEngine.GlobEngine.SlotEngine.AppExitIsRunning)
+                if (!OsIndependentGuiLib.OsIndependentMainEngine.GlobEngine.SlotEngine.AppExitIsRunning)
+                {
+                    TCoreLib.TLog.Error(string.Format("UnhandledException (Android): {0}", args.Exception));
+                    args.Handled = true;
+                }
+            };
+            AppDomain.CurrentDomain.UnhandledException += (sender, args) =>
             {
-                TCoreLib.TLog.Error(string.Format("UnhandledException (AppDomain): {0}", args.ExceptionObject));
-            }
-        };
+                if (!OsIndependentGuiLib.OsIndependentMainEngine.GlobEngine.SlotEngine.AppExitIsRunning)
+                {
+                    TCoreLib.TLog.Error(string.Format("UnhandledException (AppDomain): {0}", args.ExceptionObject));
+                }
+            };
+        }
 
         base.OnCreate(bundle);
 
@@ -157,7 +161,7 @@ public class MainActivity : Activity
 
         FrameLayout Layout = FindViewById<FrameLayout>(Resource.Id.FrameLayoutInMain);
 
-        int Screenheight = Layout.Height;
+        int Screenheight = Resources.DisplayMetrics.HeightPixels;
         View DecorView = Window.DecorView;
         Layout.ViewTreeObserver.AddOnGlobalLayoutListener(new OnGlobalLayoutListener(Screenheight, DecorView));
 
