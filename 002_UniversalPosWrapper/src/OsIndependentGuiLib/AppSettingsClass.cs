@@ -104,6 +104,7 @@ namespace OsIndependentGuiLib
             this.BridgeMode = bridgemode;
             this.UseNfc = usenfc;
             this.CheckNetworkConnectivity = checknetworkconnectivity;
+            this.Language = applanguage;
 
             try
             {
@@ -120,7 +121,7 @@ namespace OsIndependentGuiLib
             }
             catch (Exception)
             {
-
+                return false;
             }
             return true;
         }
