@@ -139,6 +139,7 @@ namespace OsIndependentGuiLib
             try
             {
                 int mycnt = 0;
+                int failedPolls = 0;
                 bool Success;
                 do
                 {
@@ -162,7 +163,15 @@ namespace OsIndependentGuiLib
                             System.Threading.Thread.Sleep(Result.status.check_status_in * 10);
                         }
                         Success = MakeWebRequest(statusuri, SendRequestTelgramm, out HostAnswer);
-                        Result = BlueCodeAnswerResult.CreateBlueCodeAnswerResult(HostAnswer);
+                        if (Success || ++failedPolls >= 3)
+                        {
+                            failedPolls = 0;
+                            Result = BlueCodeAnswerResult.CreateBlueCodeAnswerResult(HostAnswer);
+                        }
+                        else
+                        {
+                            System.Threading.Thread.Sleep(2000);
+                        }
                     }
                 }
 
