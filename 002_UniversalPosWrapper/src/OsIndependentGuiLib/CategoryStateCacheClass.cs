@@ -55,7 +55,9 @@ namespace OsIndependentGuiLib
 
         public string LastLoadedState(string category)
         {
-            return PossibleStates(category)[PossibleStates(category).Count - 1];
+            List<string> states = PossibleStates(category);
+            if (states.Count == 0) { return ""; }
+            return states[states.Count - 1];
         }
 
         public bool HasCategory(string CategoryName)
