@@ -276,7 +276,7 @@ namespace OsIndependentGuiLib
                     }
                     else
                     {
-                        newindex = (DataList.Count / count) * count;
+                        newindex = ((DataList.Count - 1) / count) * count;
                         if (newindex > DataList.Count - 1)
                         {
                             newindex = DataList.Count - 1;
@@ -298,7 +298,7 @@ namespace OsIndependentGuiLib
             {
                 if (count > 0)
                 {
-                    if (FirstDisplayedItemIndex + count > DataList.Count)
+                    if (FirstDisplayedItemIndex + count >= DataList.Count)
                     {
                         ScrollToItemIndex(0);
                         return;
