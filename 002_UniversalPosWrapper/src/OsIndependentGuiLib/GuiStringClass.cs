@@ -43,7 +43,7 @@ namespace OsIndependentGuiLib
             {
                 Result = true;
                 AufPosition = SearchString.IndexOf(StartDelimiter);
-                ZuPosition = SearchString.IndexOf(EndDelimiter);
+                ZuPosition = SearchString.IndexOf(EndDelimiter, AufPosition + StartDelimiter.Length);
 
                 if (AufPosition > ZuPosition)
                 {
