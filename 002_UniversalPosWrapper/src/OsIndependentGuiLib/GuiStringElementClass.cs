@@ -16,8 +16,8 @@ namespace OsIndependentGuiLib
                 FormatLength = 0;
                 int DoppelPunktPos = SourceString.LastIndexOf(":") + 1;
                 GuiString = SourceString.Substring(0, DoppelPunktPos - 1);
-                SourceDataType = CharToPossibleSourceDataType(SourceString.Substring(DoppelPunktPos, 1));
-                FormatString = SourceString.Substring(DoppelPunktPos + 1);
+                SourceDataType = DoppelPunktPos < SourceString.Length ? CharToPossibleSourceDataType(SourceString.Substring(DoppelPunktPos, 1)) : PossibleSourceDataType.Zeichenkette;
+                FormatString = DoppelPunktPos < SourceString.Length ? SourceString.Substring(DoppelPunktPos + 1) : "";
 
                 if (SourceDataType == PossibleSourceDataType.Zeichenkette)
                 {
