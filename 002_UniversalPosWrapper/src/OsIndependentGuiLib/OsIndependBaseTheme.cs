@@ -183,7 +183,7 @@ namespace OsIndependentGuiLib
                     if (thislanguage.Name == "language")
                     {
                         string languageid = XmlHelper.GetStringAttribute(thislanguage, "id", "");
-                        if ((resultNode == null) || ((languageid.ToLower() == defaultlanguage))) resultNode = thislanguage;
+                        if ((resultNode == null) || ((languageid.ToLower() == defaultlanguage.ToLower()))) resultNode = thislanguage;
                     }
                 }
 
@@ -387,6 +387,7 @@ namespace OsIndependentGuiLib
             if (Template != null)
             {
                 string Content = Template.Content;
+                Dictionary<string, string> SavedTemplateParams = new Dictionary<string, string>(CurrentTemplateParams);
                 CurrentTemplateParams.Clear();
                 if (ItemNode.Attributes != null)
                 {
@@ -419,7 +420,7 @@ namespace OsIndependentGuiLib
                 Doc.LoadXml(Content);
                 XmlElement Root = Doc.DocumentElement;
                 LoadTheme(Parent, Doc, Root);
-                CurrentTemplateParams.Clear();
+                m_CurrentTemplateParams = SavedTemplateParams;
             }
         }
 
