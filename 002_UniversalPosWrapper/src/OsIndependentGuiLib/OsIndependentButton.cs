@@ -237,6 +237,7 @@ namespace OsIndependentGuiLib
 				if (TextGuiString == null)
 				{
 					TextGuiString = new GuiStringClass();
+					m_ParsedText = value;
 					if (ToUpper)
 					{
 						Text = TextGuiString.RegisterString(value, GuiSaysRedrawText).Replace("|", "\n").ToUpper();
@@ -249,6 +250,7 @@ namespace OsIndependentGuiLib
 				else
 				{
 					TextGuiString.UnRegisterString(m_ParsedText, GuiSaysRedrawText);
+					m_ParsedText = value;
 					if (ToUpper)
 					{
 						Text = TextGuiString.RegisterString(value, GuiSaysRedrawText).Replace("|", "\n").ToUpper();
@@ -395,8 +397,8 @@ namespace OsIndependentGuiLib
 			}
 
 			Layout.SetBackgroundColor(BackColor);
-			Layout.SetGradStart(BackColor);
-			Layout.SetGradEnd(GradStart);
+			Layout.SetGradStart(GradStart);
+			Layout.SetGradEnd(GradEnd);
 			Layout.SetFrameColor(BorderColor);
 			Layout.SetFrameWidth(mytemp.BorderWidth*(float)OsIndependentMainEngine.GlobEngine.BorderScaleFactor);
 			Layout.SetCornerRadius((mytemp.CornerRadius));
