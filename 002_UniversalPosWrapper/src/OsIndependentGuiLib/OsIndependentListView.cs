@@ -173,7 +173,7 @@ namespace OsIndependentGuiLib
             if (CurrentTemplate == null || (OlTemplateName != TemplateName))
             {
                 CurrentTemplate = OsIndependentMainEngine.GlobEngine.ListViewTemplateCache.FindOrCreate(TemplateName);
-                OldTemplateName = TemplateName;
+                OlTemplateName = TemplateName;
             }
 
             if (CurrentTemplate != null)
@@ -512,6 +512,7 @@ namespace OsIndependentGuiLib
             {
                 Template = OsIndependentMainEngine.GlobEngine.ListViewTemplateCache.FindOrCreate(TemplateName);
                 BackGroundColor = GetColorByName(Template.BackColorName);
+                OldTemplateName = TemplateName;
             }
 
             Layout.SetBackGroundColor(BackGroundColor);
