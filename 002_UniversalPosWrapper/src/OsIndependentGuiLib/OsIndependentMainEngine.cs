@@ -2093,7 +2093,7 @@ namespace OsIndependentGuiLib
 
                     if (SearchMsrDefinition.StartPosition > 0)
                     {
-                        tempmsrvalue = tempmsrvalue.Substring(SearchMsrDefinition.StartPosition);
+                        tempmsrvalue = tempmsrvalue.Substring(Math.Min(SearchMsrDefinition.StartPosition, tempmsrvalue.Length));
 
                     }
                     if ((SearchMsrDefinition.MaxLength > 0) && (tempmsrvalue.Length > SearchMsrDefinition.MaxLength))
@@ -2541,6 +2541,7 @@ namespace OsIndependentGuiLib
                 GetPosSystem().ReportCompleted -= OsIndependentMainEngine_ReportCompleted;
                 GetPosSystem().ParkedTableRegained -= OsIndependentMainEngine_ParkedTableRegained;
                 GetPosSystem().TableParked -= OsIndependentMainEngine_TableParked;
+                GetPosSystem().SelectedWaiterMessageChanged -= OsIndependentMainEngine_SelectedWaiterMessageChanged;
                 GetPosSystem().HelpTextChanged -= OsIndependentMainEngine_HelpTextChanged;
                 GetPosSystem().CallbackAskYesNo -= OsIndependentMainEngine_CallbackAskYesNo;
                 GetPosSystem().CallbackAskNumberString -= OsIndependentMainEngine_CallbackAskNumberString;
