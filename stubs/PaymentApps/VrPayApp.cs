@@ -1,6 +1,6 @@
 // Stand-in for the VR payment app: it takes vrpayme://<version>/<payment|refund|cancellation|clearing>?... links
 // (amounts in minor units, callbackScheme, userReference, identifier of the payment to cancel) and answers with the
-// link <callbackScheme>://<version>/<type>?status=..&amount=..&identifier=..&userReference=.. that the order client
+// link <callbackScheme>://<type>/?version=..&status=..&amount=..&identifier=..&userReference=.. that the order client
 // reads (status 0 success, 1 failure; amount in major units). Declined unless ApproveForTests is set.
 using System.Collections.Generic;
 using System.Globalization;
@@ -26,7 +26,7 @@ namespace PaymentApps
             long amount;
             long.TryParse(Value(query, "amount"), NumberStyles.Integer, CultureInfo.InvariantCulture, out amount);
 
-            List<string> answer = new List<string> { "status=" + (approved ? "0" : "1") };
+            List<string> answer = new List<string> { "version=" + version, "status=" + (approved ? "0" : "1") };
             if (type != "clearing")
             {
                 answer.Add("amount=" + (amount / 100m).ToString("0.00", CultureInfo.InvariantCulture));
@@ -49,7 +49,7 @@ namespace PaymentApps
                 answer.Add("userReference=" + Value(query, "userReference"));
             }
             answer.Add("type=" + type);
-            OpenLink(Value(query, "callbackScheme") + "://" + version + "/" + type + "?" + string.Join("&", answer));
+            OpenLink(Value(query, "callbackScheme") + "://" + type + "/?" + string.Join("&", answer));
             Finish();
         }
     }

@@ -75,6 +75,9 @@ public class VrPaymentImplementation
                 Parameter = UrlDecode( Parameter );
                 switch (Command)
                 {
+                    case "version":
+                        Version = Parameter;
+                        break;
                     case "status":
                         int intstat = TConvertClass.StringToInt(Parameter, 98);
                         Status = TConvertClass.ToEnum<PossibleVrPayStatus>(intstat, PossibleVrPayStatus.Undefined);
@@ -210,7 +213,7 @@ merchantscheme://clearing?version=2.6.0&status=0&identifiers=YdO3IH9BJ0ubiTOZWdv
             // ParametersString ist die CommandQuery, also z.B. payment oder clearing
             string RemainingStr5 = TConvertClass.VorKomma(ParametersString, "/");
             
-            ParametersString = TConvertClass.NachKomma(ParametersString, "/"); // Nachkomma entspricht dem BefehslString
+            ParametersString = RemainingStr5; // Vorkomma entspricht dem BefehslString
 
             //merchantscheme://payment/?version=2.6.0&status=0&amount=0.22&identifier=0540B08E2F184EAAAA93B0ED52957E7E...
             switch (ParametersString)
