@@ -325,7 +325,7 @@ namespace TCoreLib
                 case ConsoleColor.DarkRed:
                     return new TColor(100, 0, 0);
                 case ConsoleColor.DarkYellow:
-                    return new TColor(255, 128, 128);
+                    return new TColor(100, 100, 0);
                 case ConsoleColor.Gray:
                     return new TColor(150, 150, 150);
                 case ConsoleColor.Green:
