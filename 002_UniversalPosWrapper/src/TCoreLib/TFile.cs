@@ -25,7 +25,7 @@ namespace TCoreLib
             {
                 if (orgFileName.EndsWith(oldExtension))
                 {
-                    Result=orgFileName.Replace(oldExtension, newExtension);
+                    Result=orgFileName.Substring(0, orgFileName.Length - oldExtension.Length) + newExtension;
                     File.Move(orgFileName, Result);
                 }
             }
@@ -538,8 +538,12 @@ namespace TCoreLib
 
                 string Prefix = DateTimePart + FileName;
                 Name = CombinePaths(Name, Prefix);
+                bool existedBefore = Exists(Name);
                 Copy(SaveFileName, Name);
-                BackupFileName = Name;
+                if (!existedBefore && Exists(Name))
+                {
+                    BackupFileName = Name;
+                }
             }
             return BackupFileName;
         }
@@ -651,7 +655,7 @@ namespace TCoreLib
                     else
                     {
                         //Wenn kein File mit dem Prefix gefungen wird, dann einfach egal welches Zurückgeben;
-                        files = System.IO.Directory.GetFiles(SpoolPfad, "*.job");
+                        files = System.IO.Directory.GetFiles(SpoolPfad, "*." + Extension);
 
                         if (files.Length > 0)
                         {
