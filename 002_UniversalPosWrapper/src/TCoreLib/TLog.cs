@@ -61,7 +61,10 @@ public class TLog
   
   public static TextWriter GetTextStream(string SollFileName )
     {
-    return LogWriter(SollFileName, ApplicationName);
+    lock (lockObj)
+      {
+      return LogWriter(SollFileName, ApplicationName);
+      }
     
     }
   
