@@ -92,12 +92,12 @@ namespace TCoreLib
 
                 if (Char.IsDigit(leftChars[0]) && Char.IsDigit(rightChars[0]))
                 {
-                    int leftNumber = Int32.Parse(leftComStr);
+                    string leftNumber = new string(leftChars, 0, leftCharsIdx).TrimStart('0');
 
-                    int rightNumber = Int32.Parse(rightComStr);
+                    string rightNumber = new string(rightChars, 0, rightCharsIdx).TrimStart('0');
 
 
-                    result = leftNumber.CompareTo(rightNumber);
+                    result = (leftNumber.Length != rightNumber.Length) ? leftNumber.Length.CompareTo(rightNumber.Length) : String.CompareOrdinal(leftNumber, rightNumber);
                 }
                 else
                 {

@@ -9,6 +9,7 @@ namespace OrderClient.Tests.TCoreLib
         [InlineData("a10", "a9xy", 1)]
         [InlineData("b1", "a9", 1)]
         [InlineData("a1", "a1x", -1)]
+        [InlineData("a12345678901234567", "a99", 1)]
         [InlineData(null, "a", 0)]
         [InlineData("a", 5, 0)]
         public void ComparesDigitRunsAsNumbers(object x, object y, int sign)
