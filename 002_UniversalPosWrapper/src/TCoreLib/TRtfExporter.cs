@@ -30,6 +30,7 @@ public class TRtfExporter
 
   public bool Load(string FileName)
     {
+    m_BlockDefintion = null;
     return TFile.ReadAllText(FileName, out RtfContent);
     }
 
@@ -47,7 +48,7 @@ public class TRtfExporter
       if (c <= 0x7f)
         sb.Append(c);
       else
-        sb.Append("\\u" + Convert.ToUInt32(c) + "?");
+        sb.Append("\\u" + unchecked((short)c) + "?");
     }
     return sb.ToString();
   }
@@ -186,7 +187,7 @@ public class TRtfExporter
           block = TConvertClass.VorKomma(Rest, StartTabellenEnd);
           Rest = TConvertClass.NachKomma(Rest, StartTabellenEnd);
 
-          BlockDefintion.Add(BlockName, block);
+          BlockDefintion[BlockName] = block;
           
           }
         else
