@@ -160,6 +160,8 @@ namespace TDeviceLib
 
                     InputZeile = nach2;
                 }
+                else
+                    break;
             }
 
             if (InputZeile.Length > 0)
@@ -199,12 +201,12 @@ namespace TDeviceLib
                         try { newPoint = Convert.ToByte(seq.Substring(2),16);
                               bRet = true;
                         }
-                        catch (Exception) { newPoint = 0; }
+                        catch (Exception) { return false; }
                       else
                         try { newPoint = Convert.ToByte(seq);
                               bRet = true;
                         }
-                        catch (Exception) { newPoint = 0; }
+                        catch (Exception) { return false; }
 
                       content.Add(newPoint);
                   }

@@ -150,5 +150,14 @@ namespace OrderClient.Tests.Devices
             Assert.Contains("2 x Cola 0.3", receipt);
             Assert.Contains("Total", receipt);
         }
+
+        // A "<" without a closing ">" is printed as it stands.
+        [Fact]
+        public void LineWithAnOpenTagIsPrintedAsText()
+        {
+            var bytes = new System.Collections.Generic.List<byte>();
+            Assert.True(System.Threading.Tasks.Task.Run(() => TDeviceLib.PrinterHelper.ZeileReplaceSequences("Kids <12", ref bytes, new TDeviceLib.PrinterSequencesClass(), Encoding.ASCII)).Wait(5000));
+            Assert.Equal("Kids <12\r\n", Encoding.ASCII.GetString(bytes.ToArray()));
+        }
     }
 }
