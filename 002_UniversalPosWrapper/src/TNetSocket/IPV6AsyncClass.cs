@@ -112,6 +112,7 @@ namespace TNetSocket
 		{
 			CreateDialog();
 			TaskCreationOptions op  = TaskCreationOptions.None;
+			bool wasSuccess = false;
             
 			requestXml = AnfrageXml;
 			using (var Backgroundtask = new Task<SendReceiveTelegrammResult>(InternalSendReceiveTelegramm, op))
@@ -126,10 +127,11 @@ namespace TNetSocket
 				ResultCode = theResult.ResultCode;
 				ResultText = theResult.ResultText;
 				RequestCommand = theResult.RequestCommand;
+				wasSuccess = theResult.WasSuccess;
                 
 			}
 			HideDialog();
-			return true;
+			return wasSuccess;
 		}
 		
 		private SendReceiveTelegrammResult InternalSendReceiveTelegramm()
