@@ -161,7 +161,7 @@ namespace TNetSocket
 					TLog.ErrorException("Error in ResetSocket 1 ",ex);
 				}
 				try {
-					if (this.m_Client.Connected) {
+					if (this.m_Client != null) {
 						TLog.Info("Closing TcpClient ...");
 						this.m_Client.Close();
 						TLog.Info("TcpClient Closed ...");
@@ -281,6 +281,8 @@ namespace TNetSocket
 			
 			byte[] Buffer = new byte[ReceiveBufferSize];
 			int BufferRead = 0;
+			Decoder decoder = Encoding.UTF8.GetDecoder();
+			char[] Chars = new char[Encoding.UTF8.GetMaxCharCount(Buffer.Length)];
 			
 			if (Client != null) {
 				int bytesRead = 0;
@@ -296,7 +298,8 @@ namespace TNetSocket
 								BufferRead = BufferRead + bufferRead;
 								Client.ReceiveTimeout = 2000;
 								bytesRead += 1;
-								totalReceived.Append(Encoding.UTF8.GetString(Buffer, 0, bufferRead));
+								int charCount = decoder.GetChars(Buffer, 0, bufferRead, Chars, 0);
+								totalReceived.Append(Chars, 0, charCount);
 								result = totalReceived.ToString();
 							} else {
 								// nothing read: the server closed the connection
