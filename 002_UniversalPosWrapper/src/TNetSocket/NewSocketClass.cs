@@ -93,6 +93,7 @@ namespace TNetSocket
 				}
 				if (!Client.Connected) {
 					TLog.Error("Achtung: VerbindungsFehler, Keine Connection zu Universal-Pos Server");
+					Client.Close();
 					Client = null;
 				}
                 
@@ -173,6 +174,9 @@ namespace TNetSocket
 							catch (System.Exception e)
 							{
 								TCoreLib.TLog.ErrorException("Error while Reading Socket",e);
+								ResultCode = -4;
+								ResultText = "Error while Reading Socket";
+								return false;
 							}
                             
 							TCoreLib.TLog.Info(TConvertClass.IntToString(bytesRead) + " Bytes read");
