@@ -73,7 +73,7 @@ namespace TNetSocket
             catch (Exception ex)
             {
                 TCoreLib.TLog.ErrorException("Error in GetLocalIPs", ex);
-                m_Client = null;
+                ResetSocket();
             }
             array = new string[1];
             if (GenerateIP)
@@ -149,6 +149,7 @@ namespace TNetSocket
                         if (!m_Client.Connected)
                         {
                             TCoreLib.TLog.Error("Achtung: VerbindungsFehler, Keine Connection zu Universal-Pos Server");
+                            m_Client.Close();
                             m_Client = null;
                         }
                         return m_Client;
@@ -420,6 +421,7 @@ namespace TNetSocket
                     catch (Exception ex)
                     {
                         TCoreLib.TLog.ErrorException("Error while Reading Socket", ex);
+                        return "";
                     }
                     TCoreLib.TLog.Info(TCoreLib.TConvertClass.IntToString(num) + " Bytes read");
                     Array.Resize(ref array, num);
