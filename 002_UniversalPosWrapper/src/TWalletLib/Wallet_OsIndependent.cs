@@ -135,7 +135,7 @@ namespace TWalletLib
         private PossibleReaderType ReaderType = PossibleReaderType.Omnikey5023;
 
         private string m_Uid = "";
-        private static System.Threading.Mutex m_MutexLock;
+        private static System.Threading.Mutex m_MutexLock = new Mutex();
         private bool m_ValidCardInserted;
         private static System.Threading.Mutex MutexLock
         {
@@ -461,6 +461,8 @@ namespace TWalletLib
         ReaderCarderrors WriteWalletCard(ref I_WalletCard DataToWrite)
         {
             WaitAndSetLock();
+            try
+            {
 
             if (!ValidCardInserted)
             {
@@ -533,6 +535,12 @@ namespace TWalletLib
 
 
             return bRet;
+            }
+            catch
+            {
+                ReleaseLock();
+                throw;
+            }
         }
                 
         protected VerifyErrors VerifyCardSection(string uid)
