@@ -147,6 +147,8 @@ namespace TWalletLib
                     if (RealSearchNode)
                     {
                         Result = Node.InnerText;
+                        if (Result != "")
+                            break;
                     }
                     else
                     {
