@@ -90,8 +90,12 @@ namespace UniversalPosReloaded {
                     stream.Write(data, 0, data.Length);
                 }
 
-                var response = (HttpWebResponse)httpWebRequest.GetResponse();
-                string responseString=new StreamReader(response.GetResponseStream()).ReadToEnd();
+                string responseString;
+                using (var response = (HttpWebResponse)httpWebRequest.GetResponse())
+                using (var reader = new StreamReader(response.GetResponseStream()))
+                {
+                    responseString = reader.ReadToEnd();
+                }
 
                 AnswerTelegramm = MessagePackHelper.StringToMessagePackObject<UpAnswerTelegramm>(responseString);
                  
