@@ -116,7 +116,8 @@ namespace UniversalPosReloaded
       {
         try
         {
-          result = (Typ)CentralSaveDict[Attribut];
+          var stored = CentralSaveDict[Attribut];
+          result = stored is Typ ? (Typ)stored : (Typ)Convert.ChangeType(stored, typeof(Typ));
         }
         catch(Exception e)
         {
@@ -135,7 +136,7 @@ namespace UniversalPosReloaded
 
     protected void SetValue<Typ>(string Attribut, Typ value, Typ DefaultValue)
     {
-      if(value.Equals(DefaultValue))
+      if(object.Equals(value, DefaultValue))
       {
         if(CentralSaveDict.ContainsKey(Attribut))
         {
