@@ -80,7 +80,7 @@ namespace UniversalPosWrapper
 				case StammdatumBaseClass.PossibleDataSorting.Id:
 					return TConvertClass.IntToString(Id);
 				case StammdatumBaseClass.PossibleDataSorting.Name:
-					return ShortName;
+					return Name;
 				default:
 					return TConvertClass.IntToString(Id);
 			}
