@@ -44,7 +44,7 @@ namespace UniversalPosWrapper
 
 		public string FormatPrice(long value, bool WithCurrencySymbol)
 		{
-			float factor = 1f;
+			decimal factor = 1m;
 			string text = "";
 			string format = "0";
 			if (DecimalPosition >= 0)
@@ -56,7 +56,7 @@ namespace UniversalPosWrapper
 				}
 				while (digits-- > 0)
 				{
-					factor /= 10f;
+					factor /= 10m;
 					format += "0";
 				}
 			}
@@ -65,10 +65,10 @@ namespace UniversalPosWrapper
 				format = "0";
 				for (int digits = -DecimalPosition; digits > 0; digits--)
 				{
-					factor *= 10f;
+					factor *= 10m;
 				}
 			}
-			text = ((float)value * factor).ToString(format, System.Globalization.CultureInfo.InvariantCulture);
+			text = ((decimal)value * factor).ToString(format, System.Globalization.CultureInfo.InvariantCulture);
 			if (WithCurrencySymbol)
 			{
 				text = text + " " + ShortName;
