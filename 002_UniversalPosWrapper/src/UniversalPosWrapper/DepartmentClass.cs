@@ -16,7 +16,7 @@ namespace UniversalPosWrapper
 
 		public int Prio;
 
-		public List<ArticleClass> ArtikelListe;
+		public List<ArticleClass> ArtikelListe = new List<ArticleClass>();
 
 		public DepartmentClass()
 		{
