@@ -57,7 +57,7 @@ namespace UniversalPosWrapper
             Fehler_beim_Erstellen_der_Datei = 302,
             Fehler_beim_Anhängen_an_eine_Datei = 303,
             Fehler_beim_Lesen_aus_einer_Datei = 304,
-            Fehler_beim_Schreiben_in_eine_Datei = 306,
+            Fehler_beim_Schreiben_in_eine_Datei = 305,
             Fehler_beim_Positionieren_des_Dateizeigers = 306,
             Fehler_beim_Lesen_eines_Zeichens_aus_einer_Datei = 307,
             Fehler_beim_Schreiben_eines_Zeichens_in_eine_Datei = 308,
