@@ -9,7 +9,7 @@ namespace UniversalPosWrapper
 
         public int Id;
         public string Name;
-        public List<HelpTextClass> HelpTextList;
+        public List<HelpTextClass> HelpTextList = new List<HelpTextClass>();
 
         public HelpTextGroupClass()
             : base()
