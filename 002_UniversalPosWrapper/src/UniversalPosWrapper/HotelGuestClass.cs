@@ -124,7 +124,9 @@ namespace UniversalPosWrapper
 
 		public int GetId()
 		{
-			return Convert.ToInt32(RemoveNotNumericCharacters(IdString));
+			int Result;
+			int.TryParse(RemoveNotNumericCharacters(IdString), out Result);
+			return Result;
 		}
 
 
