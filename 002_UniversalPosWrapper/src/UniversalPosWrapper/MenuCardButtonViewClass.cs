@@ -55,6 +55,7 @@ namespace UniversalPosWrapper
 
 		public MenuCardButtonViewClass(string caption, TColor textcolor, PossibleTextAlignement textalign, int left, int top, int width, int height, TColor backcolor,
 								  string bitmapname, string display, string fontfamily, float fontsize)
+			: this()
 		{
 			Caption = caption;
 			TextColor.Value = textcolor.Value;
@@ -100,13 +101,13 @@ namespace UniversalPosWrapper
 		public override string ToString()
 		{
 			return "Caption: " + Caption
-				+ " TextColor:" + TextColor.ToString()
+				+ " TextColor:" + TextColor
 				+ " TextAlign:" + TextAlign.ToString()
 				+ " Left:" + Convert.ToString(Left)
 				+ " Top:" + Convert.ToString(Top)
 				+ " Width:" + Convert.ToString(Width)
 				+ " Height:" + Convert.ToString(Height)
-				+ " BackColor:" + BackColor.ToString()
+				+ " BackColor:" + BackColor
 				+ " BitmapName: " + BitmapName
 				+ " Display:" + Display
 				+ " FontFamily:" + FontFamily
