@@ -14,7 +14,7 @@ namespace UniversalPosWrapper
 
         public int Id;
         public string Name;
-        public List<MenuCardButtonClass> Buttons;
+        public List<MenuCardButtonClass> Buttons = new List<MenuCardButtonClass>();
 
         private int m_RowCount     = -2;
         private int m_ColumnCount  = -2;
