@@ -52,7 +52,7 @@ namespace UniversalPosWrapper
 			string []parts;
 			Id              = UniversalPosReloaded.XmlHelper.GetIntAttribute(Node, "id", 0);
 			Name            = UniversalPosReloaded.XmlHelper.GetStringAttribute(Node, "name","");
-			parts           = UniversalPosReloaded.XmlHelper.GetStringAttribute(Node, "excludeplus","").Split(':');
+			parts           = UniversalPosReloaded.XmlHelper.GetStringAttribute(Node, "excludeplus","").Split(new char[] { ':' }, StringSplitOptions.RemoveEmptyEntries);
 			BlackListedPlus.Clear();
 			foreach ( string p in parts)
             {
