@@ -689,7 +689,13 @@ namespace UniversalPosWrapper
                           catch (Exception ex)
                           {
                             TLog.ErrorException("Could not deserialisze datastring to EpayPosRequest. Is protocol=2 in elpay.ini", ex);
+                            request = null;
                           }
+                        }
+                        if (request == null)
+                        {
+                            if (ProgramError != null) ProgramError(-99, "Could not read external device data");
+                            break;
                         }
                         request.TerminalNummer = PosTerminalId;
                         request.TableNumber = TischInhalt.Table;
@@ -841,7 +847,7 @@ namespace UniversalPosWrapper
             }
             else
             {
-                Socket.TimeOut = 32000d;
+                Socket.TimeOut = 32d;
             }
 
             Socket.ResetSocket();
@@ -3535,7 +3541,8 @@ namespace UniversalPosWrapper
             }
             if (msgList.Count > 0)
             {
-                CurrentSelectedWaiterMessage = GetAllWaiterMessagesForCurrentWaiter()[0];
+                List<WaiterCallMessageClass> ownMessages = GetAllWaiterMessagesForCurrentWaiter();
+                if (ownMessages.Count > 0) CurrentSelectedWaiterMessage = ownMessages[0];
             }
         }
 
