@@ -18,7 +18,7 @@ public class PriceLevelClass:StammdatumBaseClass,IListViewItem
 	public string EndTime;
 	public string BeginTime;
     public string Name;
-	public List<PriceLevelValidDayClass> ValidDaysList;
+	public List<PriceLevelValidDayClass> ValidDaysList = new List<PriceLevelValidDayClass>();
 
     public PriceLevelClass() 
     {
