@@ -67,7 +67,7 @@ namespace UniversalPosWrapper
 
     public bool LoadStammdatumTelegramm<Typ>(Typ ExampleItem, ref XmlDocument OldAnswer) where Typ : StammdatumBaseClass, IComparable, new()
     {
-      return LoadCacheTelegramm(ExampleItem.StringConstansts.ParentNoteTag, ref OldAnswer,m_DBName,TLog.ApplicationName);
+      return LoadCacheTelegramm(ExampleItem.StringConstansts.ParentNoteTag, ref OldAnswer,m_DBName,AppName);
     }
 
     public static bool SaveCacheTelegramm(string Identifier, XmlDocument OldAnswer, string dbname, string appname)
@@ -87,15 +87,15 @@ namespace UniversalPosWrapper
 
     public bool SaveStammdatumTelegramm<Typ>(Typ ExampleItem, XmlDocument OldAnswer) where Typ:StammdatumBaseClass, IComparable, new()
     {
-      return SaveCacheTelegramm(ExampleItem.StringConstansts.ParentNoteTag, OldAnswer, m_DBName, TLog.ApplicationName);
+      return SaveCacheTelegramm(ExampleItem.StringConstansts.ParentNoteTag, OldAnswer, m_DBName, AppName);
     }
 
 
 
     public void ClearAllCacheFiles()
     {
-      string pattern = "cachedb_*";
-      String[] files=System.IO.Directory.GetFiles(TFile.ApplicationRootDirectory(TLog.ApplicationName, TFile.PossibleFileType.Cache),pattern);
+      string pattern = m_DBName + "_*";
+      String[] files=System.IO.Directory.GetFiles(TFile.ApplicationRootDirectory(AppName, TFile.PossibleFileType.Cache),pattern);
       foreach (string s in files)
       {
         TFile.Delete(s);
