@@ -69,7 +69,7 @@ namespace UniversalPosWrapper
     {
       if (m_DestParty == 0)
         m_DestParty = 999;
-      if (m_DestParty == m_Party && m_DestTable == m_Table)
+      if (m_DestParty == m_Party && (m_DestTable == 0 || m_DestTable == m_Table))
       {
         if (m_Party == 999)
           m_DestParty = 1;
