@@ -82,7 +82,7 @@ namespace UniversalPosWrapper
       string ergString = "ID: "+Convert.ToString(this.Id) + " Name:" +	this.Name + " Configurations:" + Convert.ToString(this.TablePointTableList.Count);
       foreach (var fel in this.TablePointTableList)
       {
-        ergString = "     " + ergString + "\n" + fel.ToString();
+        ergString = ergString + "\n" + "     " + fel.ToString();
       }
       return ergString;
     }
