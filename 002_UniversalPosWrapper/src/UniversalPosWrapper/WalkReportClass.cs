@@ -113,16 +113,16 @@ namespace UniversalPosWrapper
         }
 
         /// <summary>
-        /// Each loop pass adds five spaces in front of everything built so far, then appends one
-        /// configuration. With two configurations the header ends up with ten leading spaces,
-        /// followed by the first and second configuration lines.
+        /// Each loop pass appends one configuration on a new line, indented by five spaces. With
+        /// two configurations the header has no leading spaces and is followed by the first and
+        /// second configuration lines.
         /// </summary>
         public override string ToString()
         {
             string outstring = "ID: " + Convert.ToString(Id) + " Name:" + Name + " Configurations:" + Convert.ToString(ConfigurationList.Count);
             foreach (WalkReportConfigurationClass config in ConfigurationList)
             {
-                outstring = "     " + outstring + "\n" + config.ToString();
+                outstring = outstring + "\n     " + config.ToString();
             }
             return outstring;
         }
