@@ -38,7 +38,7 @@ namespace OsIndependentGuiLib
         private ListViewTemplate CurrentTemplate;
         private string OldFontName = "notset";
         private float OldFontSize = -1;
-        private string OlTemplateName = "notset";
+        private string CurrentTemplateName = "notset";
         protected float XPixels = 0;
         protected float YPixels = 0;
         protected float PixelWidth = 0;
@@ -170,10 +170,10 @@ namespace OsIndependentGuiLib
             }
 
 
-            if (CurrentTemplate == null || (OlTemplateName != TemplateName))
+            if (CurrentTemplate == null || (CurrentTemplateName != TemplateName))
             {
                 CurrentTemplate = OsIndependentMainEngine.GlobEngine.ListViewTemplateCache.FindOrCreate(TemplateName);
-                OlTemplateName = TemplateName;
+                CurrentTemplateName = TemplateName;
             }
 
             if (CurrentTemplate != null)
