@@ -141,8 +141,6 @@ namespace TWalletLib
         {
             get
             {
-                if (m_MutexLock == null)
-                    m_MutexLock = new Mutex();
                 return m_MutexLock;
             }
         }
