@@ -79,10 +79,7 @@ namespace Android.OS
     {
         public HandlerThread(string name)
         {
-            Name = name;
         }
-
-        public string Name { get; }
 
         public Looper Looper { get; private set; }
 
@@ -101,7 +98,7 @@ namespace Android.OS
     public class Handler : Java.Lang.Object
     {
         readonly List<KeyValuePair<Action, Timer>> pending = new List<KeyValuePair<Action, Timer>>();
-        readonly Looper running;
+        readonly Looper looper;
 
         public Handler() : this(new Looper())
         {
@@ -109,7 +106,7 @@ namespace Android.OS
 
         public Handler(Looper looper)
         {
-            running = looper;
+            this.looper = looper;
         }
 
         public bool Post(Action action)
@@ -119,7 +116,7 @@ namespace Android.OS
 
         public bool PostDelayed(Action action, long delayMillis)
         {
-            if (running.Quitting) return false;
+            if (looper.Quitting) return false;
             Timer timer = null;
             timer = new Timer(state => Run(action, timer));
             lock (pending) pending.Add(new KeyValuePair<Action, Timer>(action, timer));
@@ -143,7 +140,7 @@ namespace Android.OS
                 if (pending.RemoveAll(p => p.Value == timer) == 0) return;
             }
             timer.Dispose();
-            lock (running) action();
+            lock (looper) action();
         }
     }
 }
