@@ -27,9 +27,9 @@ namespace TWalletLib
 			Destination.Outlet = Source.Outlet;
 			Destination.Pricemodel = Source.Pricemodel;
 			Destination.Persontype = Source.Persontype;
-			Destination.PointsSaldo = Source.PointsSaldo;
 			Destination.PointsMin = Source.PointsMin;
 			Destination.PointsMax = Source.PointsMax;
+			Destination.PointsSaldo = Source.PointsSaldo;
 			Destination.TableNr = Source.TableNr;
 			Destination.PartyNr = Source.PartyNr;
 			Destination.WaiterNumber = Source.WaiterNumber;
@@ -40,9 +40,9 @@ namespace TWalletLib
 			Destination.CounterSaldo = Source.CounterSaldo;
 			Destination.Counter = Source.Counter;
 			Destination.ClientNumber = Source.ClientNumber;
-			Destination.CreditSaldo = Source.CreditSaldo;
 			Destination.CreditMin = Source.CreditMin;
 			Destination.CreditMax = Source.CreditMax;
+			Destination.CreditSaldo = Source.CreditSaldo;
 			Destination.GivenSubvent = Source.GivenSubvent;
 			Destination.ExtraPointsMin = Source.ExtraPointsMin;
 			Destination.ExtraPointsMax = Source.ExtraPointsMax;

@@ -137,6 +137,18 @@ namespace OrderClient.Tests.Devices
             Assert.Equal(before, Enumerable.Range(4, 60).Where(block => block % 4 != 3).Select(block => Read(tag, block)).ToList());
         }
 
+        // A card is written by copying its data into the card read from the tag, limits before balances.
+        [Fact]
+        public void CopyingACardIntoAFreshCardKeepsItsBalances()
+        {
+            var source = new WalletCard { CanPoints = true, CanCredit = true, PointsMax = 100, CreditMax = 100000 };
+            source.PointsSaldo = 50;
+            source.CreditSaldo = 500;
+            var copy = new WalletCard();
+            WalletCard.Copy(source, copy);
+            Assert.Equal((50, 500), ((int)copy.PointsSaldo, copy.CreditSaldo));
+        }
+
         static string Read(Tag tag, int block)
         {
             MifareClassic mifare = MifareClassic.Get(tag);
