@@ -120,7 +120,7 @@ namespace UniversalPosWrapper
 
     public ColorDefintionClass.PossibleColor GetTextColor()
     {
-      return ColorDefintionClass.PossibleColor.tablepointback;
+      return ColorDefintionClass.PossibleColor.tablepointtext;
     }
 
     public PossystemWrapperClass.PossibleItemType GetItemType()
