@@ -27,7 +27,7 @@ namespace TCoreLib
         {
             Line = StripComments(Line);
             bool Result = false;
-            if (Line.Contains("[") & Line.Contains("]"))
+            if (Line.TrimStart().StartsWith("[") & Line.Contains("]"))
             {
                 if (Line.IndexOf("[") < Line.IndexOf("]"))
                 {
@@ -227,8 +227,8 @@ namespace TCoreLib
             if (strResult.Length > 0)
             {
                 int valueResult;
-                int.TryParse(strResult, out valueResult);
-                result = valueResult; 
+                if (int.TryParse(strResult, out valueResult))
+                    result = valueResult;
             }
             return result;
         }
@@ -240,8 +240,8 @@ namespace TCoreLib
             if (strResult.Length > 0)
             {
                 long valueResult;
-                long.TryParse(strResult, out valueResult);
-                result = valueResult;
+                if (long.TryParse(strResult, out valueResult))
+                    result = valueResult;
             }
             return result;
         }

@@ -35,7 +35,7 @@ namespace OrderClient.Tests.TCoreLib
         public void CommentsAreStrippedAndSectionsKeepTheirEntries()
         {
             string file = Path.Combine(dir, "c.ini");
-            File.WriteAllText(file, "[A]\r\nx=1 ;note\r\n;only a comment\r\n[B]\r\ny=2");
+            File.WriteAllText(file, "[A]\r\nx=1 ;note\r\n;only a comment\r\n[B]\r\nt=[x]\r\ny=2");
             var ini = new TIniFileCore();
             Assert.True(ini.Load(file));
             Assert.Equal("1", ini.GetEntryValue("A", "x", ""));
@@ -43,6 +43,7 @@ namespace OrderClient.Tests.TCoreLib
             Assert.Equal(new[] { "x=1 " }, ini.GetSectionContent("A"));
             Assert.Equal("d", ini.GetEntryValue("B", "x", "d"));
             Assert.Equal("2", ini.GetEntryValue("B", "y", ""));
+            Assert.Equal("[x]", ini.GetEntryValue("B", "t", ""));
         }
 
         [Fact]
@@ -51,6 +52,8 @@ namespace OrderClient.Tests.TCoreLib
             var ini = new TIniFileCore();
             Assert.False(ini.Load(Path.Combine(dir, "none.ini")));
             ini.SetEntryValue("A", "k", "v");
+            Assert.Equal(7, ini.GetEntryValue("A", "k", 7));
+            Assert.Equal(7L, ini.GetEntryValue("A", "k", 7L));
             Assert.Equal("def", ini.GetEntryValue("A", "missing", "def"));
             Assert.Equal(7, ini.GetEntryValue("Nope", "k", 7));
             Assert.True(ini.GetEntryValue("Nope", "k", true));
