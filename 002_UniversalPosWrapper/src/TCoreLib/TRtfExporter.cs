@@ -45,7 +45,11 @@ public class TRtfExporter
     var sb = new StringBuilder();
     foreach (var c in s)
     {
-      if (c <= 0x7f)
+      if (c == '\\' || c == '{' || c == '}')
+        sb.Append('\\').Append(c);
+      else if (c == '\n')
+        sb.Append("\\line ");
+      else if (c <= 0x7f)
         sb.Append(c);
       else
         sb.Append("\\u" + unchecked((short)c) + "?");

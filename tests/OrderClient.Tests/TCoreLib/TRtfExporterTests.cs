@@ -22,13 +22,13 @@ namespace OrderClient.Tests.TCoreLib
         {
             string src = Template(@"{Hi $\{Name\}$ $\{Other\}$\par #[tab=Items]#\par $[Art]$=$[Qty]$;#[tabend]#\par #[tab=None]#\par x#[tabend]#\par End}");
             string dst = Path.Combine(dir, "out.rtf");
-            var globals = new TRtfExporter.ValueDict { { "Name", "Müller" } };
+            var globals = new TRtfExporter.ValueDict { { "Name", "Müller {A}\\B\nC" } };
             var tables = new TRtfExporter.TableDict { { "Items", new TRtfExporter.TableEntries {
                 new TRtfExporter.ValueDict { { "Art", "Tee" }, { "Qty", "2" } },
                 new TRtfExporter.ValueDict { { "Art", "Bier" }, { "Qty", "1" } } } } };
 
             Assert.True(new TRtfExporter().DoExport(src, dst, globals, tables));
-            Assert.Equal(@"{Hi M\u252?ller Other\par  Tee=2; Bier=1;  End}", File.ReadAllText(dst));
+            Assert.Equal(@"{Hi M\u252?ller \{A\}\\B\line C Other\par  Tee=2; Bier=1;  End}", File.ReadAllText(dst));
         }
 
         [Fact]
