@@ -618,7 +618,7 @@ namespace TCoreLib
         /// </summary>
         public static string RemoveAllEndingString(string SourceString, string EndingString)
         {
-            while (SourceString.EndsWith(EndingString))
+            while (EndingString != "" && SourceString.EndsWith(EndingString))
             {
                 SourceString = RemoveEndingString(SourceString, EndingString);
             }
