@@ -238,7 +238,7 @@ namespace OsIndependentGuiLib
         }
 
 
-        public string ReplaceTranslationVariables(string source)
+        public string ReplaceTranslationVariables(string source, bool escapeForXml = false)
         {
             StringBuilder sb = new StringBuilder();
             String tmp = source;
@@ -254,7 +254,7 @@ namespace OsIndependentGuiLib
                     LanguageEntry entry = OsIndependentMainEngine.GlobEngine.LanguageEntryCache.GetItem(translated);
                     if (entry != null)
                     {
-                        translated = entry.Translation;
+                        translated = escapeForXml ? System.Security.SecurityElement.Escape(entry.Translation) : entry.Translation;
                     }
                     sb.Append(before_tr);
                     sb.Append(translated);
@@ -293,7 +293,7 @@ namespace OsIndependentGuiLib
                 }
 
                 string outerXml = ThemeNode.OuterXml;
-                outerXml = ReplaceTranslationVariables(outerXml);
+                outerXml = ReplaceTranslationVariables(outerXml, true);
                 XmlDocument newDoc = new XmlDocument();
                 newDoc.LoadXml(outerXml);
 

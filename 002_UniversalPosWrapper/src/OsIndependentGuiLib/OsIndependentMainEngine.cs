@@ -3247,7 +3247,7 @@ namespace OsIndependentGuiLib
             }
             if (Endung == SlotMappingFileName)
             {
-                Xml.LoadXml(GetTheme().ReplaceTranslationVariables(Xml.OuterXml));
+                Xml.LoadXml(GetTheme().ReplaceTranslationVariables(Xml.OuterXml, true));
                 SlotMappingLoaded(Xml);
             }
         }

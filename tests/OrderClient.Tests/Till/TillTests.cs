@@ -17,6 +17,20 @@ namespace OrderClient.Tests.Till
             Assert.Equal(new[] { "getwaiterpassword code=0 password=1234" }, app.Server.CallbackAnswers);
         }
 
+        // Translations are put into the theme's XML before it is read, so their text must not break it.
+        [Fact]
+        public void TheThemeShowsItsTranslations()
+        {
+            using var app = new AppHost(start: false);
+            string theme = Path.Combine(app.Server.DataFolder, "etc", "newtheme.xml");
+            File.WriteAllText(theme, File.ReadAllText(theme)
+                .Replace("<themes>", "<themes><languages><language id=\"ger\"><textstring id=\"tables\" translation=\"Tables &amp; parties\" /></language></languages>")
+                .Replace("Table number (table.party)", "tr(tables)"));
+            app.Host.Start();
+            Start(app);
+            Assert.Contains("button SelectTable_Title_Lbl: Tables & parties", app.Screen);
+        }
+
         [Fact]
         public void AWrongPasswordShowsTheServersError()
         {
