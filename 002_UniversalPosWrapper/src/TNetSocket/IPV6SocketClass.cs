@@ -38,7 +38,7 @@ namespace TNetSocket
 		public double TimeOut {
 			get {
 				if (this.m_timeout == 0) {
-					this.m_timeout = 5000;
+					this.m_timeout = 5;
 				}
 				return this.m_timeout;
 			}

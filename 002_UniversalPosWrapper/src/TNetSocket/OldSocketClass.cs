@@ -34,7 +34,7 @@ namespace TNetSocket
         /// Read by ReceiveSocket through TimeOut, where it is compared with a counter that grows by
         /// 0.1 per 100 ms wait, so the value acts as a number of seconds.
         /// </summary>
-        private double m_timeout = 5000.0;
+        private double m_timeout = 5.0;
 
         private string m_DestinationIp;
 

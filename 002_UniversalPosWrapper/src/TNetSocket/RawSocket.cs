@@ -80,7 +80,7 @@ namespace TNetSocket
                 {
                     foreach (IPAddress ipaddress in Dns.GetHostEntry(this.DestinationIp).AddressList)
                     {
-                        if (ipaddress.ToString().Contains(this.DestinationIp))
+                        if (ipaddress.ToString().Contains(this.DestinationIp) || (this.m_ipAddress == null && ipaddress.AddressFamily == AddressFamily.InterNetwork))
                         {
                             this.m_ipAddress = ipaddress;
                         }
@@ -257,9 +257,9 @@ namespace TNetSocket
                     {
                         try
                         {
-                            if (this.Sender.Available > 0)
+                            if (this.Sender.Poll(TimeSpan.FromMilliseconds(this.Sender.ReceiveTimeout), SelectMode.SelectRead))
                             {
-                                num3 = this.Sender.Receive(array, this.Sender.Available, 0);
+                                num3 = this.Sender.Receive(array, array.Length, 0);
                                 if (num3 > 0)
                                 {
                                     this.Sender.ReceiveTimeout = 200;
@@ -269,6 +269,18 @@ namespace TNetSocket
                                     stringBuilder.Append(Encoding.UTF8.GetString(array, 0, num3));
                                     text = stringBuilder.ToString();
                                 }
+                                else
+                                {
+                                    TLog.Error("Error Client Disconnected");
+                                    this.ResetSocket();
+                                    return "";
+                                }
+                            }
+                            else
+                            {
+                                TLog.Error("Timeout in ReceiveSocket");
+                                this.ResetSocket();
+                                return "";
                             }
                             continue;
                         }
@@ -381,7 +393,7 @@ namespace TNetSocket
 
         private int m_DestinationPort;
 
-        private double m_timeout = 5000.0;
+        private double m_timeout = 5.0;
 
         private long m_BytesSend = 0;
 

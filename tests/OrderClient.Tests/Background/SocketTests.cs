@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Threading.Tasks;
 using System.Xml;
 using PosStandIn;
 using TNetSocket;
@@ -39,13 +40,14 @@ namespace OrderClient.Tests.Background
         [InlineData("Raw")]
         [InlineData("HttpBridge")]
         [InlineData("IPV6Async")]
-        public void EverySocketClassExchangesATelegram(string kind)
+        [InlineData("Raw", "localhost")]
+        public void EverySocketClassExchangesATelegram(string kind, string host = "127.0.0.1")
         {
             PosServer server = StartServer(out int port);
             try
             {
                 ISocketImplementation socket = Create(kind);
-                socket.DestinationIp = "127.0.0.1";
+                socket.DestinationIp = host;
                 socket.DestinationPort = port;
                 XmlDocument answer = new XmlDocument();
                 bool sent = socket.SendReceiveTelegramm(global::TCoreLib.TelegrammBuilder.BuildSimpleCommand(1235, "getwaiterlist"), ref answer, out int code, out string text, out string command);
@@ -79,6 +81,34 @@ namespace OrderClient.Tests.Background
             Assert.False(socket.SendReceiveTelegramm(global::TCoreLib.TelegrammBuilder.BuildSimpleCommand(1235, "getwaiterlist"), ref answer, out int code, out string text, out string command));
             Assert.Equal(expected, code);
             Assert.Equal("", command);
+        }
+
+        // A server that takes the request and never answers: the default timeout (5 seconds) ends the exchange.
+        [Theory]
+        [InlineData("Old")]
+        [InlineData("Raw")]
+        [InlineData("IPV6Async")]
+        public void ASilentServerEndsTheExchangeAfterTheDefaultTimeout(string kind)
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            try
+            {
+                ISocketImplementation socket = Create(kind);
+                socket.DestinationIp = "127.0.0.1";
+                socket.DestinationPort = ((IPEndPoint)listener.LocalEndpoint).Port;
+                var exchange = Task.Run(() =>
+                {
+                    XmlDocument answer = new XmlDocument();
+                    return socket.SendReceiveTelegramm(global::TCoreLib.TelegrammBuilder.BuildSimpleCommand(1235, "getwaiterlist"), ref answer, out int code, out string text, out string command);
+                });
+                Assert.True(exchange.Wait(TimeSpan.FromSeconds(30)));
+                Assert.False(exchange.Result);
+            }
+            finally
+            {
+                listener.Stop();
+            }
         }
     }
 }
