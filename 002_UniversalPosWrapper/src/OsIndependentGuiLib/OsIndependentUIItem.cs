@@ -170,13 +170,13 @@ namespace OsIndependentGuiLib
             Width = TXmlNode.GetFloatAttribute(Doc, Node, WidthString, WidthDefaultValue);
             Height = TXmlNode.GetFloatAttribute(Doc, Node, HeightString, HeightDefaultValue);
 
-            ConnectStateHandler();
-
             CurrentState = TXmlNode.GetAttribute(Doc, Node, CurrentStateString, CurrentStateDefaultValue);
             OsIndependentMainEngine.GlobEngine.CategoryStateCache.AddToCacheDictIfNotExists(CategoryState, CurrentState);
 
             AutoStartSlot = TXmlNode.GetAttribute(Doc, Node, AutoStartSlotString, AutoStartSlotDefaultValue).Replace("|","\n");
             AutoEndSlot = TXmlNode.GetAttribute(Doc, Node, AutoEndSlotString, AutoEndSlotDefaultValue).Replace("|", "\n");
+
+            ConnectStateHandler();
 
             TemplateName = TXmlNode.GetAttribute(Doc, Node, TemplateNameString, TemplateNameDefaultValue);
         }
@@ -228,10 +228,10 @@ namespace OsIndependentGuiLib
             Height = height;
             TemplateName = templatename;
 
-            ConnectStateHandler();
-
             CurrentState = currentstate;
             OsIndependentMainEngine.GlobEngine.CategoryStateCache.AddToCacheDictIfNotExists(categorystate, currentstate);
+
+            ConnectStateHandler();
         }
         
         public static void CalcPressedColor(TColor SourceColor, out TColor PressedColor)
