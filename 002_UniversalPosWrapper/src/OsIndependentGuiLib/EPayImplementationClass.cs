@@ -296,12 +296,20 @@ namespace OsIndependentGuiLib
         {
             EPayGetRequestStatusAnswer res = null;
             bool Finished = false;
+            int failedPolls = 0;
 
             do
             {
                 res = GetTransactionStatus(SpoolerId, Request);
+                if (res == null && ++failedPolls >= 3)
+                {
+                    var failed = new EPayPosAnswerClass();
+                    failed.FillEpayError(-93, "No status answer from server");
+                    return failed;
+                }
                 if (res != null)
                 {
+                    failedPolls = 0;
                     if (res.Finished)
                     {
                         Finished = true;

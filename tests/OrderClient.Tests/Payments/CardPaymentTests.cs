@@ -110,6 +110,41 @@ namespace OrderClient.Tests.Payments
                 spooler.Stop();
             }
         }
+
+        // A spooler that takes the request and then gives no readable status: the wait for the payment ends with an error.
+        [Fact]
+        public void EPayStatusThatNeverComesEndsTheWait()
+        {
+            var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            var listener = new System.Net.HttpListener();
+            listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
+            listener.Start();
+            System.Threading.Tasks.Task.Run(() =>
+            {
+                while (listener.IsListening)
+                {
+                    var context = listener.GetContext();
+                    string body = new StreamReader(context.Request.InputStream).ReadToEnd();
+                    byte[] answer = System.Text.Encoding.UTF8.GetBytes(body.Contains("epaystartrequest") ? "{\"data\":{}}" : "busy");
+                    context.Response.OutputStream.Write(answer, 0, answer.Length);
+                    context.Response.Close();
+                }
+            });
+            try
+            {
+                var epay = new EPayImplementationClass("http://127.0.0.1", port, 2);
+                var wait = System.Threading.Tasks.Task.Run(() => epay.HandleCallback(new EPayImplementationClass.EpayCallbackRequestClass { SpoolerId = 9, Request = new EPay.Models.EPayPosRequestClass() }));
+                Assert.True(wait.Wait(TimeSpan.FromSeconds(30)));
+                Assert.Equal(-93, wait.Result.ErrorNumber);
+            }
+            finally
+            {
+                listener.Close();
+            }
+        }
     
         // Restoring a table paid by card voids the card payment first: the payment app's cancellation of the payment's
         // trace restores the table when approved and leaves it paid when declined.
