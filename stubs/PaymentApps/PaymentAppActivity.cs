@@ -47,10 +47,11 @@ namespace PaymentApps
             return query;
         }
 
+        // A value of the query, decoded as Android's Uri.getQueryParameter decodes it ('+' is a space).
         protected static string Value(Dictionary<string, string> query, string key)
         {
             string value;
-            return query.TryGetValue(key, out value) ? value : "";
+            return query.TryGetValue(key, out value) ? System.Uri.UnescapeDataString(value.Replace('+', ' ')) : "";
         }
 
         // A receipt of the transaction from what the request asked for.

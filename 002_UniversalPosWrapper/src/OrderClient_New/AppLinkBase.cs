@@ -456,7 +456,7 @@ namespace OrderClient_New
             }
             paramstring = paramstring + key;
             paramstring = paramstring + "=";
-            paramstring = paramstring + value;
+            paramstring = paramstring + System.Uri.EscapeDataString(value);
         }
 
         public static Android.Net.Uri.Builder CreateBuilder(string url)
