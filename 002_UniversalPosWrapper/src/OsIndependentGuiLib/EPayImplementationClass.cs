@@ -301,12 +301,6 @@ namespace OsIndependentGuiLib
             do
             {
                 res = GetTransactionStatus(SpoolerId, Request);
-                if (res == null && ++failedPolls >= 3)
-                {
-                    var failed = new EPayPosAnswerClass();
-                    failed.FillEpayError(-93, "No status answer from server");
-                    return failed;
-                }
                 if (res != null)
                 {
                     failedPolls = 0;
@@ -318,6 +312,12 @@ namespace OsIndependentGuiLib
                     {
                         ShowDisplay?.Invoke(res.Status.PosMessage);
                     }
+                }
+                else if (++failedPolls >= 3)
+                {
+                    var failed = new EPayPosAnswerClass();
+                    failed.FillEpayError(-93, "No status answer from server");
+                    return failed;
                 }
                 if (!Finished)
                 {
